@@ -1,0 +1,10 @@
+namespace MemberMobileApp.Services.CertificateValidation
+{
+    /// <summary>
+    /// Init sets up certificate pinning for the app's connections.
+    /// </summary>
+    public interface ICertificatePinning
+    {
+        void Init();
+    }
+}
