@@ -1,7 +1,4 @@
-using MemberMobileApp.Constants;
-using MemberMobileApp.Extensions;
 using MemberMobileApp.Helpers;
-using MemberMobileApp.Services.Network;
 using MemberMobileApp.Services.ProactiveLoading;
 using MemberMobileApp.Services.Session;
 using FreshEssentials;

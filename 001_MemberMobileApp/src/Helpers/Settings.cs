@@ -35,23 +35,6 @@ namespace MemberMobileApp.Helpers
         }
 
         /// <summary>
-        /// Explicit numbers keep each item's value fixed if items are reordered or inserted.
-        /// </summary>
-        public enum NavigationMenuItems
-        {
-            PCP = 1,
-            Home = 2,
-            Providerdirectory = 3,
-            Claims = 4,
-            Benefits = 5,
-            IDCards = 6,
-            Referrals = 7,
-            ContactUs = 8,
-            AppSettings = 9,
-            LogOut = 10
-        }
-
-        /// <summary>
         /// Read by DependencyInjection only when the container is built, so changing it needs a
         /// rebuild before mock services are swapped in or out.
         /// </summary>
@@ -326,5 +309,24 @@ namespace MemberMobileApp.Helpers
                 AppSettings.AddOrUpdateValue(_locationProperty, value);
             }
         }
+    }
+
+    /// <summary>
+    /// The menu entries by NavigationDrawerItem Id. Explicit numbers keep each item's value fixed
+    /// if items are reordered or inserted.
+    /// </summary>
+    public enum AppNavigationMenuItem
+    {
+        PCP = 1,
+        Home = 2,
+        Providerdirectory = 3,
+        Claims = 4,
+        Benefits = 5,
+        IDCards = 6,
+        Referrals = 7,
+        ContactUs = 8,
+        AllSettings = 9,
+        LogOut = 10,
+        OnDemandContent = 11
     }
 }

@@ -49,5 +49,11 @@ namespace MemberMobileApp.Models.Authentication
 
         [JsonProperty(PropertyName = "refresh_token")]
         public string RefreshToken { get; set; }
+
+        [JsonProperty(PropertyName = "username")]
+        public string UserName { get; set; }
+
+        [JsonProperty(PropertyName = "password")]
+        public string Password { get; set; }
     }
 }

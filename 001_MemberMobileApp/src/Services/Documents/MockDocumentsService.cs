@@ -1,10 +1,8 @@
 using System.Threading.Tasks;
 using MemberMobileApp.Models.Coverage;
-using MemberMobileApp.Models.DataPresentation;
 using MemberMobileApp.Models.Documents;
 using MemberMobileApp.Models.GraphQL;
 using MemberMobileApp.Models.IdCards;
-using MemberMobileApp.Services.Settings;
 
 namespace MemberMobileApp.Services.Documents
 {

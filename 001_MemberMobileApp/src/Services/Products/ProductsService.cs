@@ -37,15 +37,8 @@ namespace MemberMobileApp.Services.Products
             set;
         }
 
-        /// <summary>
-        /// Returns null on any error, including token lookup, request or logging setup.
-        /// </summary>
-        public async Task<ResolveObject<PlanDetail>> GetPlanDetail(string id)
-        {
-            try
-            {
-                var query = @"{
-            Results: getPlanDetails(id:{0}) {
+        private const string PlanDetailsQuery = @"{
+            Results: getPlanDetails{0} {
 					planCode
     				inNetDeductibleSingle
     				inNetDeductibleFamily
@@ -93,10 +86,36 @@ namespace MemberMobileApp.Services.Products
                     erNonEmergencyInNetCoinsurance
                 }
             }";
+
+        /// <summary>
+        /// The plan details of every plan. Returns null on any error.
+        /// </summary>
+        public async Task<ResolveObject<PlanDetail>> GetPlans()
+        {
+            try
+            {
+                var accessToken = await _authenticationService.GetLatestAccessToken();
+                return await _requestProvider.ProcessRequestAsyncGraphQL<PlanDetail>(_uri, PlanDetailsQuery.FormatForGraphQL(""), "", accessToken, null);
+            }
+            catch (Exception ex)
+            {
+                await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProductsService - GetPlans", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Returns null on any error, including token lookup, request or logging setup.
+        /// </summary>
+        public async Task<ResolveObject<PlanDetail>> GetPlanDetail(string id)
+        {
+            try
+            {
+                var query = PlanDetailsQuery;
                 // The id is serialized as a JSON string so it lands in the query as a quoted
                 // literal with any quotes or backslashes escaped; a null id becomes an empty
                 // quoted string rather than failing here.
-                query = query.FormatForGraphQL(JsonConvert.SerializeObject(id ?? string.Empty));
+                query = query.FormatForGraphQL("(id:" + JsonConvert.SerializeObject(id ?? string.Empty) + ")");
                 var accessToken = await _authenticationService.GetLatestAccessToken();
                 // The token is fetched right before each request so every call carries the
                 // member's current token, and any failure to get one falls into the catch below.

@@ -1,5 +1,4 @@
 using MemberMobileApp.Models.GraphQL;
-using MemberMobileApp.Models.Common;
 using MemberMobileApp.Models.ProviderDirectory;
 using System;
 using System.Collections.Generic;

@@ -11,6 +11,6 @@ namespace MemberMobileApp.Services.Session
         /// Null means no idle time is stored.
         /// </summary>
         Task<DateTime?> GetIdleTimeAsync();
-        Task SetIdleTimeAsync(DateTime? time);
+        Task SetIdleTimeAsync(DateTime? time = null);
     }
 }

@@ -79,7 +79,7 @@ namespace MemberMobileApp.Services.Session
         /// Set time the user has inactivity
         /// </summary>
         /// <param name="time">Last interaction with app</param>
-        public async Task SetIdleTimeAsync(System.DateTime? time)
+        public async Task SetIdleTimeAsync(System.DateTime? time = null)
         {
             // Location 0 is passed here while the read uses CacheLocation.LocalMachine, so the two
             // must refer to the same store for idle checks to work.

@@ -165,7 +165,7 @@ namespace MemberMobileApp.ViewModels.Account
                 // Connection, invalid credentials, or successful login. 
                 switch (login)
                 {
-                    case LoginResult.Success:
+                    case LoginResult.Succeeded:
                         await Helpers.ThreadHelper.RunProcessInBackground(() =>
                         {
                             _proactiveLoader.LoadAfterSuccessfulLogin();

@@ -63,7 +63,7 @@ namespace MemberMobileApp.ViewModels.Base
             LoggingService = DependencyInjection.Resolve<ILogging>();
             SessionService = DependencyInjection.Resolve<ISessionService>();
 
-            BackgroundImage = new Xamarin.Forms.Image { Source = Xamarin.Forms.ImageSource.FromResource("MemberMobileApp.images.woman_on_bicycle_small_cropped.png", null) };
+            BackgroundImage = new Xamarin.Forms.Image { Source = Xamarin.Forms.ImageSource.FromResource("MemberMobileApp.images.woman_on_bicycle_small_cropped.png", typeof(ViewModelBase).Assembly) };
         }
 
         public virtual Task InitializeAsync(object navigationData)

@@ -1,4 +1,3 @@
-using MemberMobileApp.Extensions;
 using MemberMobileApp.Helpers;
 using MemberMobileApp.Models.IdCards;
 using MemberMobileApp.Services.Cache;

@@ -1,4 +1,3 @@
-using MemberMobileApp.Constants.ProviderDirectory;
 using MemberMobileApp.Helpers;
 using MemberMobileApp.Helpers.ProviderDirectory;
 using MemberMobileApp.Models.AutoLocation;

@@ -1,6 +1,5 @@
 using MemberMobileApp.Helpers;
 using MemberMobileApp.Models;
-using MemberMobileApp.Models.Appointments;
 using MemberMobileApp.Models.Maps;
 using MemberMobileApp.Models.ProviderDirectory;
 using MemberMobileApp.Services.Gps;

@@ -3,7 +3,6 @@ using MemberMobileApp.Helpers.ProviderDirectory;
 using MemberMobileApp.Models.AutoLocation;
 using MemberMobileApp.Models.Configuration;
 using MemberMobileApp.Models.ProviderDirectory;
-using MemberMobileApp.Resources;
 using MemberMobileApp.Services.ProactiveLoading;
 using MemberMobileApp.Services.ProviderDirectory;
 using MemberMobileApp.Services.RequestProvider;

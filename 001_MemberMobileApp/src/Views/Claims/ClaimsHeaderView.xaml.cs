@@ -1,8 +1,6 @@
 namespace MemberMobileApp.Views.Claims
 {
 	using MemberMobileApp.ViewModels.Claims;
-	using MemberMobileApp.Models.DataModels;
-	using Splat;
 	using Syncfusion.ListView.XForms;
 	using Syncfusion.SfBusyIndicator.XForms;
 	using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using MemberMobileApp.Common;
 using MemberMobileApp.ViewModels;
 using MemberMobileApp.ViewModels.Base;
 using Syncfusion.ListView.XForms;

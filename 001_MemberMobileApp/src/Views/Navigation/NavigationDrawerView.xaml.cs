@@ -6,7 +6,7 @@ using Xamarin.Forms.Xaml;
 namespace MemberMobileApp.Views.Navigation
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class NavigationDrawerView : MasterDetailPage
+    public partial class NavigationDrawerView : Xamarin.Forms.MasterDetailPage
     {
         /// <summary>
         /// Binding context is set by ViewModelLocator.AutoWireViewModel in XAML, so IsPresented

@@ -8,6 +8,18 @@ namespace MemberMobileApp.Views.ProviderDirectory
     public partial class ProviderDetailsView : ContentPage
     {
         /// <summary>
+        /// The loader of the facilities list's item template: it builds the cell with
+        /// LoadDataTemplate.
+        /// </summary>
+        private class FacilityItemTemplate
+        {
+            internal object[] parentValues;
+            internal ProviderDetailsView root;
+
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
+        /// <summary>
         /// Builds the per-provider list cell in code; each bound control reads from the cell's
         /// BindingContext (one provider item), so the paths below must match that item's
         /// properties. Every resource key used here must exist in Application.Current.Resources or

@@ -14,14 +14,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MemberMobileApp.Views.Referrals
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReferralHeaderView : ContentPage
     {
-        public ReferralHeaderView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the page in code; every binding resolves against the auto-wired view model.
         /// </summary>
@@ -40,7 +34,7 @@ namespace MemberMobileApp.Views.Referrals
                 DrawerFooterHeight = 0,
                 Position = Position.Top
             };
-            drawer.SetBinding(SfNavigationDrawer.IsOpenProperty, new Binding("IsSortOpen", BindingMode.TwoWay));
+            drawer.SetBinding(SfNavigationDrawer.IsOpenProperty, new Binding("IsFilterOpen", BindingMode.TwoWay));
 
             var contentGrid = new Grid();
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
@@ -139,8 +133,8 @@ namespace MemberMobileApp.Views.Referrals
             itemTappedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "GoToDetailsCommand");
             referralList.Behaviors.Add(itemTappedBehavior);
 
-            referralList.LoadMoreTemplate = new DataTemplate(CreateLoadMoreTemplate);
-            referralList.ItemTemplate = new DataTemplate(CreateItemTemplate);
+            referralList.LoadMoreTemplate = new DataTemplate(CreateResultsFooterCell);
+            referralList.ItemTemplate = new DataTemplate(CreateReferralCell);
 
             listLayout.Children.Add(referralList);
             resultsGrid.Children.Add(listLayout);

@@ -8,7 +8,6 @@ using MemberMobileApp.Controls;
 
 namespace MemberMobileApp.Views.Referrals
 {
-    [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
     public partial class ReferralHeaderView : ContentPage
     {
         private Picker SortPicker;

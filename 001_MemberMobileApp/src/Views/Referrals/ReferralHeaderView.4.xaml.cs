@@ -1,18 +1,11 @@
 using MemberMobileApp.Helpers;
-using MemberMobileApp.ViewModels.Referral;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MemberMobileApp.Views.Referrals
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReferralHeaderView : ContentPage
     {
-        public ReferralHeaderView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Each call builds a new view tree, so no two cells share controls.
         /// </summary>

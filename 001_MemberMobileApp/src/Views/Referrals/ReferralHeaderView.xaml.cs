@@ -8,7 +8,7 @@ namespace MemberMobileApp.Views.Referrals
     {
         public ReferralHeaderView()
         {
-            // Must run first; SortPicker and Toggle_Completed stay null until then.
+            // Builds the page in code (ReferralHeaderView.2); SortPicker stays null until then.
             InitializeComponent();
         }
     }

@@ -1,5 +1,3 @@
-using FreshMvvm;
-using Syncfusion.SfGauge.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
