@@ -99,6 +99,9 @@ namespace MemberMobileApp
                 // Awaited so that design mode ends and preloading starts only after the first view
                 // is open.
                 await InitNavigation();
+
+                // Once the first page shows, a rooted device is warned about (and asked only once).
+                await SecurityHelper.CheckForSecurityRisks();
             }
 
             // This is outside the platform check, so it also runs on UWP.
