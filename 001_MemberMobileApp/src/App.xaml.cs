@@ -136,6 +136,15 @@ namespace MemberMobileApp
         }
 
         /// <summary>
+        /// A brarodormemberapp:// link (the identity server sending the member back to the app)
+        /// goes to the signing-in page, which finishes the device verification or the sign-in.
+        /// </summary>
+        protected override async void OnAppLinkRequestReceived(Uri uri)
+        {
+            await DependencyInjection.Resolve<INavigationService>().NavigateToAsync<ViewModels.Account.LoggingInViewModel>(uri.ToString());
+        }
+
+        /// <summary>
         /// Records whether the device is rooted.
         /// </summary>
         /// <param name="isRooted">If set to <c>true</c> then device rooted.</param>

@@ -9,9 +9,9 @@ namespace MemberMobileApp.Helpers
         {
             await Task.Factory.StartNew(state =>
             {
-                // BeginInvoke returns at once, so the awaited task completes when the action is
+                // Task.Run returns at once, so the awaited task completes when the action is
                 // queued, not when it finishes.
-                process.BeginInvoke(process.EndInvoke, null);
+                Task.Run(process);
             }, TaskCreationOptions.LongRunning);
         }
     }

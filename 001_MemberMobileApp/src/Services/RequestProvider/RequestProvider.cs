@@ -82,9 +82,10 @@ namespace MemberMobileApp.Services.RequestProvider
                 }
 
                 var result = await ProcessRequestAsyncGraphQL<TResult>(uri, query, input, token, "");
-                // Empty result sets and responses with errors are returned but not cached, so the
-                // next call queries the service again.
-                if (result?.Data?.Results?.Count() == 0 || result?.Errors?.Count() > 0)
+                // Failed requests (offline, timed out), empty result sets and responses with errors
+                // are returned but not cached, so the next call queries the service again.
+                if (result?.HttpStatusCode != System.Net.HttpStatusCode.OK || result.Data?.Results == null
+                    || result.Data.Results.Count() == 0 || result.Errors?.Count() > 0)
                 {
                     return result;
                 }

@@ -166,6 +166,8 @@ namespace MemberMobileApp.ViewModels.Account
                 switch (login)
                 {
                     case LoginResult.Succeeded:
+                        // Marked before the background load starts, so the home page waits for it.
+                        Settings.IsUserInfoLoading = true;
                         await Helpers.ThreadHelper.RunProcessInBackground(() =>
                         {
                             _proactiveLoader.LoadAfterSuccessfulLogin();

@@ -246,6 +246,7 @@ namespace MemberMobileApp.ViewModels.Navigation
                         Title = item.Title,
                         Subtitle = item.Subtitle,
                         ViewModelType = item.ViewModelType,
+                        NavigationViewType = item.NavigationViewType,
                         FontAwesomeIcon = item.FontAwesomeIcon,
                         IconColorHex = item.IconColorHex
                     });
@@ -269,7 +270,7 @@ namespace MemberMobileApp.ViewModels.Navigation
                 try
                 {
                     if (item.ViewModelType != null)
-                        await NavigationService.NavigateToAsync(item.ViewModelType, null, typeof(Views.Navigation.NavigationDrawerView));
+                        await NavigationService.NavigateToAsync(item.ViewModelType, null, item.NavigationViewType ?? typeof(Views.Navigation.NavigationDrawerView));
                 }
                 catch (Exception ex)
                 {
