@@ -14,6 +14,8 @@ namespace MemberMobileApp.Helpers.Queries
                     name
                     nameLFMT
                     memberNumber
+                    subscriberNumber
+                    relationship
                     dOB
                     hIPAANotified
                     contracts {

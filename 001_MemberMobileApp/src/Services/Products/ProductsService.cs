@@ -81,7 +81,9 @@ namespace MemberMobileApp.Services.Products
                     tier1ErCopay
                     tier1ErCoinsurance               
                     tier1AlcoholDrugCopay
-                    tier1AlcoholDrugCoinsurance         
+                    tier1AlcoholDrugCoinsurance
+                    tier1MentalHealthCopay
+                    tier1MentalHealthCoinsurance         
                     erNonEmergencyInNetCopay
                     erNonEmergencyInNetCoinsurance
                 }
