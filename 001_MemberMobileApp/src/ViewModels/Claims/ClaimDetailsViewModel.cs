@@ -202,11 +202,11 @@ namespace MemberMobileApp.ViewModels.Claims
                 var eobResult = await _documentsService.GetMemberEob(claimNo);
                 // Only the first result is used; an empty result list gives a null hex string and
                 // the "no results" state.
-                var hexEob = eobResult.Data.Results.FirstOrDefault()?.EobBinaryString;
+                var hexEob = eobResult?.Data?.Results?.FirstOrDefault()?.EobBinaryString;
 
                 // The server sends the PDF as dash-separated hex pairs; each pair becomes one
                 // byte, so "25-50-44" yields three bytes. A malformed pair throws and is caught
-                // below, leaving the loading indicator showing.
+                // below.
                 byte[] eobByte = hexEob?.Split('-').Select(b => Convert.ToByte(b, 16)).ToArray();
 
                 if (eobByte != null)
@@ -220,13 +220,14 @@ namespace MemberMobileApp.ViewModels.Claims
                     ShowNoResults = true;
                 }
 
-                // Only reached when decoding succeeded or no document came back, so any exception
-                // leaves ShowInitLoad true.
-                ShowInitLoad = false;
             }
             catch (Exception ex)
             {
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, $"{nameof(ClaimDetailsViewModel)} - LoadMemberEob()", ex);
+            }
+            finally
+            {
+                ShowInitLoad = false;
             }
         }
 

@@ -336,12 +336,13 @@ namespace MemberMobileApp.ViewModels.Claims
             try
             {
                 // Clearing during a request would collide with the rows being added, so a busy
-                // request leaves the list alone; otherwise the list empties and the next request
-                // starts from page 0.
+                // request leaves the list alone; otherwise the list is loaded again from page 0,
+                // so it shows the new bookmarks.
                 if (!IsBusy)
                 {
                     _pageNo = 0;
-                    ClaimsHeaderResult.Clear();
+                    IsMoreResults = true;
+                    await RefreshResults(_isFilterState ? GetFilter() : _navigationData, true);
                 }
             }
             catch (Exception ex)
@@ -539,8 +540,11 @@ namespace MemberMobileApp.ViewModels.Claims
                 ResolveObject<ClaimsHeader> searchResults;
                 if (searchparams is ClaimsFilter filter)
                 {
+                    // Until a sort is picked, a filtered list keeps the newest-first order.
+                    var sortPicked = !string.IsNullOrEmpty(SortByValue);
                     searchResults = await _claimsService.GetClaimsHeaders(Settings.MemberNumber, filter.Status, filter.ProviderName,
-                        filter.MemberName, filter.DateRangeMin, filter.DateRangeMax, _pageSize, _pageNo * _pageSize, SortByValue, _isSortByState);
+                        filter.MemberName, filter.DateRangeMin, filter.DateRangeMax, _pageSize, _pageNo * _pageSize,
+                        sortPicked ? SortByValue : "service date", sortPicked && _isSortByState);
                 }
                 else
                 {

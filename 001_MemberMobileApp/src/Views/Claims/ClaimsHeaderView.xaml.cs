@@ -8,17 +8,12 @@ namespace MemberMobileApp.Views.Claims
 
 	public partial class ClaimsHeaderView : global::Xamarin.Forms.ContentPage
 	{
-		private void __InitComponentRuntime()
+		public ClaimsHeaderView()
 		{
-
-			global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(ClaimsHeaderView));
-
-			this.Master = this.FindByName<Xamarin.Forms.Grid>("Master");
-			this.Background = this.FindByName<Xamarin.Forms.Grid>("Background");
-			this.SortPicker = this.FindByName<Xamarin.Forms.Picker>("SortPicker");
-			this.ListClaims = this.FindByName<Syncfusion.ListView.XForms.SfListView>("ListClaims");
-			this.LoadingSplash = this.FindByName<Xamarin.Forms.Grid>("LoadingSplash");
-
+			InitializeComponent();
+			// The templates are set after InitializeComponent because they read the resources.
+			ListClaims.ItemTemplate = new DataTemplate(new ItemTemplateLoader { root = this }.LoadDataTemplate);
+			ListClaims.LoadMoreTemplate = new DataTemplate(new FooterTemplateLoader { root = this }.LoadDataTemplate);
 		}
 
 		/// <summary>
@@ -105,6 +100,8 @@ namespace MemberMobileApp.Views.Claims
 		{
 			internal object[] parentValues;
 			internal ClaimsHeaderView root;
+
+			internal object LoadDataTemplate() => root.CreateClaimHeaderCell();
 		}
 	}
 }
