@@ -56,6 +56,9 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
         private ObservableCollection<string> _specialties;
 
+        private ObservableCollection<AutoCompleteItem> _autocompleteLocationList;
+        private bool _autoFillLocationStarted;
+
         public ProviderAdvancedSearchViewModel(IProviderDirectoryService providerDirectoryService , IProviderSearchViewModelHelper providerSearchViewModelHelper)
         {
             _providerDirectoryService = providerDirectoryService;
@@ -209,6 +212,19 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 RaisePropertyChanged(() => AutoLocationOptions);
             }
         }
+        /// <summary>
+        /// Place suggestions for the location box, as on the quick search page.
+        /// </summary>
+        public ObservableCollection<AutoCompleteItem> AutoCompleteLocationList
+        {
+            get => _autocompleteLocationList;
+            set
+            {
+                _autocompleteLocationList = value;
+                RaisePropertyChanged(() => AutoCompleteLocationList);
+            }
+        }
+
         public IProviderSearchViewModelHelper ProviderSearchHelper
         {
             get => _providerSearchViewModelHelper;
@@ -245,6 +261,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         /// </summary>
         public ICommand SearchCommand => new Command(async () => await SearchCommandAsync());
         public ICommand AutoLocationSelectTappedCommand => new Command(async(item) => await AutoLocationTappedAsync(item));
+        public ICommand LocationValueChangedCommand => new Command(async () => await LocationValueChangedAsync());
 
         public override async Task InitializeAsync(object navigationData)
         {
@@ -261,10 +278,10 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 AutoLocationSelectedItem = ProviderSearchHelper.AutoLocationSelectedItem;
                 SearchTextPlace = ProviderSearchHelper.SearchTextPlace;
 
-                // While the proactive loader is still running, or has not finished yet, the
-                // parameters are set only when its completion message arrives. Otherwise they are
-                // set right away.
-                if (Settings.IsProviderDirectoryAdvancedLoading || !Settings.IsProviderDirectoryAdvancedLoaded)
+                // While the proactive loader is still running, the parameters are set only when its
+                // completion message arrives. Otherwise they are set (and loaded if the loader
+                // never ran) right away.
+                if (Settings.IsProviderDirectoryAdvancedLoading)
                 {
                     MessagingCenter.Subscribe<ProactiveLoader>(this, "ProviderDirectoryLoadCompleted",
                         OnParametersPreLoaded);
@@ -662,6 +679,35 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             catch (Exception exception)
             {
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderAdvancedSearch - SearchCommandAsync", exception);
+                await NavigationService.NavigateToAsync<NetworkDownViewModel, CustomNavigationView>(null);
+            }
+        }
+
+        /// <summary>
+        /// Place suggestions are fetched once the location text reaches two characters, as on the
+        /// quick search page.
+        /// </summary>
+        private async Task LocationValueChangedAsync()
+        {
+            try
+            {
+                if (SearchTextPlace?.Length >= 2 && !_autoFillLocationStarted)
+                {
+                    _autoFillLocationStarted = true;
+                    if (InNetworkSearch) _directoryNames = await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber);
+
+                    var apiResult = await _providerDirectoryService.GetProviderSearchAutoCompleteAsync(SearchTextPlace, AcceptingNewPatients.ToString(), _directoryNames, "All Plans", "All Provider Types");
+                    if (apiResult?.Data?.Results != null)
+                        AutoCompleteLocationList = new ObservableCollection<AutoCompleteItem>(apiResult.Data.Results.Where(c => c.Ordinal == "3"));
+                }
+                else if ((SearchTextPlace?.Length ?? 0) < 2)
+                {
+                    _autoFillLocationStarted = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderAdvancedSearchViewModel - LocationValueChangedAsync", ex);
                 await NavigationService.NavigateToAsync<NetworkDownViewModel, CustomNavigationView>(null);
             }
         }

@@ -197,14 +197,16 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             try
             {
                 ShowInitLoad = true;
+                // The box can be left without typing, which leaves the filter null.
+                var filterText = SearchText ?? "";
                 // Only filters of three or more characters, or an empty filter that restores the
                 // base search, are applied; one or two characters leave the results untouched.
-                if (_navigationData != null && (SearchText.Length > 2 || SearchText.Length == 0))
+                if (_navigationData != null && (filterText.Length > 2 || filterText.Length == 0))
                 {
                     SearchParams searchparams = _navigationData as SearchParams;
                     if (searchparams != null)
                     {
-                        string searchText = searchparams.SearchText;
+                        string searchText = searchparams.SearchText ?? "";
                         // Text after the first semicolon is a previous filter; it is cut off so
                         // filters replace each other instead of piling up.
                         if (searchText.IndexOf(";", StringComparison.Ordinal) > -1)
@@ -212,13 +214,13 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                             searchText = searchText.Remove(searchText.IndexOf(";", StringComparison.Ordinal));
                         }
 
-                        if (SearchText.Length > 2)
+                        if (filterText.Length > 2)
                         {
                             // For example, "Cardiology" with filter "smith" becomes "Cardiology;
                             // smith".
-                            searchText = searchText.TrimEnd() + "; " + SearchText;
+                            searchText = searchText.TrimEnd() + "; " + filterText;
                         }
-                        else if (SearchText.Length == 0)
+                        else if (filterText.Length == 0)
                         {
                             IsBusy = true;
                             IsMoreResults = true;
@@ -236,6 +238,12 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             catch (Exception ex)
             {
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderSearchResultsViewModel - SearchCommandAsync", ex);
+            }
+            finally
+            {
+                // A filter that is not applied (one or two characters) must not leave the page
+                // covered.
+                ShowInitLoad = false;
             }
         }
 

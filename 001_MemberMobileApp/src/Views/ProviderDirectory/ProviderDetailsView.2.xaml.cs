@@ -98,6 +98,19 @@ namespace MemberMobileApp.Views.ProviderDirectory
             };
             ProviderDetailsLabel3.SetBinding(Label.TextProperty, new Binding { Path = "CityStateZip" });
             ProviderDetailsStackLayout1.Children.Add(ProviderDetailsLabel3);
+            // The plans accepted at the facility open on their own page, through the page's view
+            // model like the directions tap.
+            var plansLabel = new Label
+            {
+                Text = "Plans accepted",
+                Style = (Style)Application.Current.Resources["ValueRegularStyle"],
+                TextColor = (Color)Application.Current.Resources["BlueButtonColor"],
+            };
+            var plansTapGesture = new TapGestureRecognizer();
+            plansTapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding { Source = this, Path = "BindingContext.GotoLocationsCommand" });
+            plansTapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding { Path = "." });
+            plansLabel.GestureRecognizers.Add(plansTapGesture);
+            ProviderDetailsStackLayout1.Children.Add(plansLabel);
             BackgroundGrid.Children.Add(ProviderDetailsStackLayout1);
             var ProviderDetailsStackLayout2 = new StackLayout
             {
@@ -216,10 +229,8 @@ namespace MemberMobileApp.Views.ProviderDirectory
             };
             Grid.SetRow(ProviderDetailsLabel9, 2);
             Grid.SetColumn(ProviderDetailsLabel9, 0);
-            // Visibility keys off DistanceToNearest while the text below shows Distance; both
-            // distance controls use the same source so they stay in step, but they depend on two
-            // different properties of the item.
-            ProviderDetailsLabel9.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "DistanceToNearest", Converter = (IValueConverter)Application.Current.Resources["NullNumberVisibilityConverter"] });
+            // Both distance controls show only when the facility has a Distance.
+            ProviderDetailsLabel9.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "Distance", Converter = (IValueConverter)Application.Current.Resources["NullNumberVisibilityConverter"] });
 
             ProviderDetailsGrid0.Children.Add(ProviderDetailsLabel9);
             var ProviderDetailsLabel10 = new Label
@@ -230,7 +241,7 @@ namespace MemberMobileApp.Views.ProviderDirectory
             Grid.SetColumn(ProviderDetailsLabel10, 1);
             // F2 always gives two decimals, for example 3.456 is shown as "3.46 mi".
             ProviderDetailsLabel10.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:F2} mi", Path = "Distance" });
-            ProviderDetailsLabel10.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "DistanceToNearest", Converter = (IValueConverter)Application.Current.Resources["NullNumberVisibilityConverter"] });
+            ProviderDetailsLabel10.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "Distance", Converter = (IValueConverter)Application.Current.Resources["NullNumberVisibilityConverter"] });
             ProviderDetailsGrid0.Children.Add(ProviderDetailsLabel10);
             ProviderDetailsStackLayout3.Children.Add(ProviderDetailsGrid0);
             BackgroundGrid.Children.Add(ProviderDetailsStackLayout3);
