@@ -42,15 +42,9 @@ namespace Syncfusion.SfAutoComplete.XForms
         public int MinimumPrefixCharacters { get => (int)GetValue(MinimumPrefixCharactersProperty); set => SetValue(MinimumPrefixCharactersProperty, value); }
         public string Watermark { get => Placeholder; set => Placeholder = value; }
 
-        /// <summary>
-        /// ValueChanged comes once the new text has reached the bindings, as the control raises it
-        /// from the platform's text change.
-        /// </summary>
-        protected override void OnPropertyChanged(string propertyName = null)
+        public SfAutoComplete()
         {
-            base.OnPropertyChanged(propertyName);
-            if (propertyName == TextProperty.PropertyName)
-                ValueChanged?.Invoke(this, new ValueChangedEventArgs(Text));
+            TextChanged += (s, e) => ValueChanged?.Invoke(this, new ValueChangedEventArgs(e.NewTextValue));
         }
 
         /// <summary>The texts of the DataSource items that match the typed text, as the suggestion box lists them.</summary>

@@ -185,10 +185,8 @@ namespace MemberMobileApp.ViewModels.Coverage
         #region Commands
         public ICommand MemberPickerCommand => new Command<Picker>(picker => picker.Focus());
         public ICommand MemberContractPickerCommand => new Command<Picker>(picker => picker.Focus());
-        // A picker raises its change before its new index reaches this view model, so the index
-        // is read once the change has been handled.
-        public ICommand SelectedMemberChange => new Command(async () => { await Task.Yield(); await SelectMemberAsync(MemberPickerRangeIndex); });
-        public ICommand MemberContractsChange => new Command(async () => { await Task.Yield(); await SelectContractAsync(MemberContractsDateRangeIndex); });
+        public ICommand SelectedMemberChange => new Command(async () => await SelectMemberAsync(MemberPickerRangeIndex));
+        public ICommand MemberContractsChange => new Command(async () => await SelectContractAsync(MemberContractsDateRangeIndex));
         public ICommand GoToDetailsCommand => new Command<ProductDocument>(async document => await NavigationService.NavigateToAsync<ShowDocumentViewModel>(document));
         #endregion
 

@@ -245,7 +245,7 @@ namespace MemberMobileApp.ViewModels.UserSettings
                 // to the app.
                 await BrowserHelper.Open(_authenticationService.CreateGeneralIdentityServerRequest(
                     "account/changepassword",
-                    $"Audience=member&id={Settings.UserId}&redirectUri=samplememberapp://devicemfa"), true);
+                    $"Audience=member&id={Settings.UserId}&redirectUri=brarodormemberapp://devicemfa"), true);
             }
             catch (Exception ex)
             {
