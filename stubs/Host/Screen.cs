@@ -240,7 +240,7 @@ namespace PhoneStandIn
                     Add("footer", button.Text, button);
                     continue;
                 }
-                var texts = Texts(child);
+                var texts = Texts(child, true);
                 Add(isFooter ? "footer" : "item", texts.Count == 0 ? "(no text)" : string.Join(" | ", texts), child);
                 // What inside the item reacts to a finger of its own (buttons, switches, tappable icons).
                 foreach (var inner in Children(child))
@@ -315,8 +315,9 @@ namespace PhoneStandIn
 
         static bool IsTappable(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
-        /// <summary>The texts a tappable area or a list item shows, in order.</summary>
-        static List<string> Texts(Element element)
+        /// <summary>The texts a tappable area or a list item shows, in order; pictures: name every picture (a list
+        /// item's may tell its state), else only one that comes first.</summary>
+        static List<string> Texts(Element element, bool pictures = false)
         {
             var texts = new List<string>();
             void Collect(Element e)
@@ -338,7 +339,7 @@ namespace PhoneStandIn
                         if (!string.IsNullOrWhiteSpace(entry.Text))
                             texts.Add(Clean(entry.Text));
                         return;
-                    case Image image when texts.Count == 0:
+                    case Image image when texts.Count == 0 || pictures:
                         texts.Add(ImageName(image.Source));
                         return;
                 }

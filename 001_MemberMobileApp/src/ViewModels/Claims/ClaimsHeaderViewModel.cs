@@ -457,6 +457,7 @@ namespace MemberMobileApp.ViewModels.Claims
                 // Must be reset before RefreshResults so the first filtered page starts at offset
                 // 0 and paging can start again after being set to -1.
                 _pageNo = 0; // This resets the page number for filter requests
+                IsMoreResults = true;
                 _isFilterState = true;
                 IsFilterOpen = false;
                 await RefreshResults(filter, true);
@@ -484,6 +485,7 @@ namespace MemberMobileApp.ViewModels.Claims
                 MemberNameFilterVisible = false;
                 DateRangeFilterVisible = false;
                 _pageNo = 0; // This resets the page number for search requests
+                IsMoreResults = true;
                 _isFilterState = false;
                 IsFilterOpen = false;
                 await RefreshResults(_navigationData, true);

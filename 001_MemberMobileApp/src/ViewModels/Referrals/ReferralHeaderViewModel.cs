@@ -412,6 +412,7 @@ namespace MemberMobileApp.ViewModels.Referrals
             // A new sort restarts from the first page, so paging may resume even after it was
             // turned off.
             _pageNo = 0;
+            IsMoreResults = true;
 
             await RefreshResults(null, true);
         }
