@@ -673,6 +673,10 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     SearchLocation = "",
                     ShowDistance = ProviderSearchHelper.ShowDistance
                 };
+                // As in quick search, "0"/"0" from the helper means no usable position, so the
+                // coordinates are dropped and distances are measured from the device.
+                if (searchParams.SearchLatitude == "0" && searchParams.SearchLongitude == "0")
+                    searchParams.SearchLatitude = searchParams.SearchLongitude = null;
 
                 await NavigationService.NavigateToAsync<ProviderSearchResultsViewModel>(searchParams);
             }

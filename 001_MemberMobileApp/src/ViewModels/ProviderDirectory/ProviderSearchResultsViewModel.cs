@@ -319,6 +319,8 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     {
                         SearchResults.Clear();
                         _clearResults = false;
+                        // A new filter or sort starts paging again, even after the last page.
+                        IsMoreResults = true;
                     }
 
                     // The offset is page number times page size, so page 0 asks for items 0 to 9.
