@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's SfCarousel (Syncfusion.SfCarousel.XForms), which is licensed and not served here:
-// a plain ContentView that shows the ItemContent of the item at SelectedIndex.
+// a plain ContentView that shows the ItemContent of the item at SelectedIndex; a tap stands in for the swipe to the
+// next item.
 using System.Collections;
 using System.Collections.Specialized;
 using System.Linq;
@@ -23,6 +24,9 @@ namespace Syncfusion.SfCarousel.XForms
         public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
         public int ItemHeight { get => (int)GetValue(ItemHeightProperty); set => SetValue(ItemHeightProperty, value); }
         public int ItemWidth { get => (int)GetValue(ItemWidthProperty); set => SetValue(ItemWidthProperty, value); }
+
+        public SfCarousel() => GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() =>
+            SelectedIndex = (SelectedIndex + 1) % System.Math.Max(1, ItemsSource?.Cast<object>().Count() ?? 0)) });
 
         static void OnChanged(BindableObject bindable, object oldValue, object newValue)
         {

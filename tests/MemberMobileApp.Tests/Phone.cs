@@ -29,7 +29,8 @@ namespace MemberMobileApp.Tests
             if (phone.Shows("Go to Login"))
             {
                 phone.Tap(phone.Find("Go to Login", "button"));
-                phone.SignIn(user);
+                if (phone.Shows("(AccountView")) // with a fingerprint reader the finger signs in
+                    phone.SignIn(user);
             }
             return phone;
         }

@@ -203,7 +203,7 @@ namespace MemberMobileApp.Services.ProactiveLoading
 
                 if (cardList != null)
                 {
-                    await _cacheService.SetCachedValue(CacheLocation.Secure, "id_card_list", cardList);
+                    await _cacheService.SetCachedValue(CacheLocation.Secure, $"id_card_list_{Settings.MemberNumber}", cardList);
 
                     foreach (var listItem in cardList)
                     {

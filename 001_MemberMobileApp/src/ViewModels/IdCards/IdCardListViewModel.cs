@@ -100,10 +100,10 @@ namespace MemberMobileApp.ViewModels.IdCards
         {
             try
             {
-                // The cache key is shared across members, unlike the per-member key used for a
-                // single card's images.
+                // The cache key is per signed-in member, as the per-member key of a single card's
+                // images.
                 var cachedIdCards = await _cacheService
-                    .GetCachedValue<IEnumerable<IdCardListItem>>(CacheLocation.Secure, "id_card_list");
+                    .GetCachedValue<IEnumerable<IdCardListItem>>(CacheLocation.Secure, $"id_card_list_{Settings.MemberNumber}");
 
                 if (cachedIdCards is null)
                 {
