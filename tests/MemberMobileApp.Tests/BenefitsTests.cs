@@ -128,7 +128,7 @@ namespace MemberMobileApp.Tests
             using var phone = await Phone.SignedInAsync("dmorgan");
             phone.Open("My Benefits");
             phone.Tap(phone.Find("Documents", "button"));
-            Assert.Equal(new[] { "[icon Pdf] | Evidence of Coverage | Medical | H530_EOC.pdf", "[icon Pdf] | Summary of Benefits and Coverage | Medical | H530_SBC.pdf" }, Items(phone));
+            Assert.Equal(new[] { "[icon Pdf] | Evidence of Coverage | Medical | H530_EOC.pdf | right_angle_arrow.png", "[icon Pdf] | Summary of Benefits and Coverage | Medical | H530_SBC.pdf | right_angle_arrow.png" }, Items(phone));
 
             phone.Tap(phone.Find("H530_SBC.pdf", "item"));
             Assert.Contains("(ShowDocumentView", phone.Screen);

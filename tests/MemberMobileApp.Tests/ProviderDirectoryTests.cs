@@ -33,7 +33,8 @@ namespace MemberMobileApp.Tests
             phone.Pick(phone.Elements.Last(e => e.Kind == "picker").Number, option);
         }
 
-        static List<string> Items(PhoneHost phone) => phone.Elements.Where(e => e.Kind == "item").Select(e => e.Text).ToList();
+        // The results' arrow picture is left out of the item texts.
+        static List<string> Items(PhoneHost phone) => phone.Items().ConvertAll(t => t.Replace(" | right_angle_arrow.png", ""));
 
         [Fact]
         public async Task QuickSearchFindsByNameNearTheDeviceAndBySpecialtyNearATypedPlace()

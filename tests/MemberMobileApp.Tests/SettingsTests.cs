@@ -30,8 +30,8 @@ namespace MemberMobileApp.Tests
             phone.Find("\"Your Home\"", "autocomplete");
             phone.Tap(phone.Find("Search", "button"));
 
-            var miles = phone.Elements.Where(e => e.Kind == "item" && e.Text.EndsWith(" mi"))
-                .Select(e => double.Parse(Regex.Match(e.Text, @"([\d.]+) mi$").Groups[1].Value)).ToList();
+            var miles = phone.Elements.Where(e => e.Kind == "item" && e.Text.Contains(" mi |"))
+                .Select(e => double.Parse(Regex.Match(e.Text, @"([\d.]+) mi \|").Groups[1].Value)).ToList();
             Assert.NotEmpty(miles);
             Assert.True(miles.Min() < 5, string.Join(", ", miles));
         }
