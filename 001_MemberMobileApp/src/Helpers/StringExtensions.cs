@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace MemberMobileApp.Helpers
 {
@@ -18,6 +19,15 @@ namespace MemberMobileApp.Helpers
             }
 
             return value;
+        }
+
+        /// <summary>
+        /// A value as a quoted GraphQL string literal, with quotes and backslashes escaped; null
+        /// becomes "".
+        /// </summary>
+        public static string Quote(string value)
+        {
+            return JsonConvert.SerializeObject(value ?? string.Empty);
         }
 
         public static string ToProper(this string value)

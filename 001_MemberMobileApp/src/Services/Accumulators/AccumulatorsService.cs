@@ -7,7 +7,7 @@ using MemberMobileApp.Models.GraphQL;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.Accumulators
 {
@@ -32,7 +32,7 @@ namespace MemberMobileApp.Services.Accumulators
         {
             try
             {
-                var query = AccumulatorsQueries.GetAccumulatorsQuery.FormatForGraphQL(JsonConvert.SerializeObject(memberNumber ?? string.Empty));
+                var query = AccumulatorsQueries.GetAccumulatorsQuery.FormatForGraphQL(Quote(memberNumber));
                 var accessToken = await _authenticationService.GetLatestAccessToken();
                 return await _requestProvider.ProcessRequestAsyncGraphQL<MemberAccumulators>(_uri, query, "", accessToken, null);
             }

@@ -8,7 +8,7 @@ using MemberMobileApp.Models.GraphQL;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.Claims
 {
@@ -77,11 +77,6 @@ namespace MemberMobileApp.Services.Claims
         private static string Argument(string name, string value)
         {
             return string.IsNullOrEmpty(value) ? "" : $"{name}: {Quote(value)}";
-        }
-
-        private static string Quote(string value)
-        {
-            return JsonConvert.SerializeObject(value ?? string.Empty);
         }
     }
 }

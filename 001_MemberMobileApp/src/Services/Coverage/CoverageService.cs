@@ -7,7 +7,7 @@ using MemberMobileApp.Models.GraphQL;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.Coverage
 {
@@ -57,11 +57,6 @@ namespace MemberMobileApp.Services.Coverage
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "CoverageService - GetMemberHipaaContext", ex);
                 return null;
             }
-        }
-
-        private static string Quote(string value)
-        {
-            return JsonConvert.SerializeObject(value ?? string.Empty);
         }
     }
 }

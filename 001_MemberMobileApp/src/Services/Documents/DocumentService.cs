@@ -8,7 +8,7 @@ using MemberMobileApp.Models.IdCards;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.Documents
 {
@@ -90,11 +90,6 @@ namespace MemberMobileApp.Services.Documents
         private static string Argument(string name, string value)
         {
             return value == null ? "" : $", {name}: {Quote(value)}";
-        }
-
-        private static string Quote(string value)
-        {
-            return JsonConvert.SerializeObject(value ?? string.Empty);
         }
     }
 }

@@ -6,7 +6,7 @@ using MemberMobileApp.Models.IdCards;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.IdCards
 {
@@ -44,7 +44,7 @@ namespace MemberMobileApp.Services.IdCards
                     dateAdded
                     printedDate
                     }
-                }".FormatForGraphQL(JsonConvert.SerializeObject(memberNumber ?? string.Empty));
+                }".FormatForGraphQL(Quote(memberNumber));
                 var accessToken = await _authenticationService.GetLatestAccessToken();
                 return await _requestProvider.ProcessRequestAsyncGraphQL<IdCardListItem>(_uri, query, "", accessToken, null);
             }

@@ -5,7 +5,7 @@ using MemberMobileApp.Models.GraphQL;
 using MemberMobileApp.Models.Logging;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.RequestProvider;
-using Newtonsoft.Json;
+using static MemberMobileApp.Helpers.StringExtensions;
 
 namespace MemberMobileApp.Services.Logging
 {
@@ -67,11 +67,6 @@ namespace MemberMobileApp.Services.Logging
         {
             var token = await _authenticationService.GetClientAccessTokenAsync(GlobalSettings.LoggingApiConfig.ApiScope);
             return await _requestProvider.ProcessRequestAsyncGraphQL<T>(_uri, query, "", token);
-        }
-
-        private static string Quote(string value)
-        {
-            return JsonConvert.SerializeObject(value ?? string.Empty);
         }
     }
 }
