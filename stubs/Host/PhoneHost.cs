@@ -187,6 +187,8 @@ namespace PhoneStandIn
                 Answer(element.Value);
                 return;
             }
+            if (Refused("Tap", element))
+                return;
             Act(() =>
             {
                 switch (element.Target)
@@ -196,16 +198,10 @@ namespace PhoneStandIn
                         SetFocused(auto, false);
                         break;
                     case Button button:
-                        if (button.IsEnabled)
-                            button.SendClicked();
-                        else
-                            Print($"Tap: \"{button.Text}\" is disabled.");
+                        button.SendClicked();
                         break;
                     case ToolbarItem item:
-                        if (item.IsEnabled)
-                            ((IMenuItemController)item).Activate();
-                        else
-                            Print($"Tap: \"{item.Text}\" is disabled.");
+                        ((IMenuItemController)item).Activate();
                         break;
                     case Picker picker:
                         _openPicker = picker;
@@ -238,6 +234,8 @@ namespace PhoneStandIn
         public void Type(int number, string text)
         {
             var element = Element(number);
+            if (Refused("Type", element))
+                return;
             Act(() =>
             {
                 switch (element.Target)
@@ -270,6 +268,8 @@ namespace PhoneStandIn
             var element = Element(number);
             if (!(element.Target is Switch toggle))
                 throw new ArgumentException($"Element {number} is not a switch: {element.Line}");
+            if (Refused("Toggle", element))
+                return;
             Act(() => toggle.IsToggled = !toggle.IsToggled);
         }
 
@@ -279,6 +279,8 @@ namespace PhoneStandIn
             var element = Element(number);
             if (!(element.Target is Picker picker))
                 throw new ArgumentException($"Element {number} is not a picker: {element.Line}");
+            if (Refused("Pick", element))
+                return;
             var count = _dispatcher.Invoke(() => picker.Items.Count);
             if (index < -1 || index >= count)
                 throw new ArgumentException($"The picker {number} has items 0 to {count - 1}.");
@@ -308,6 +310,8 @@ namespace PhoneStandIn
             {
                 if (!DateTime.TryParseExact(value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date))
                     throw new ArgumentException($"A date is written yyyy-MM-dd, not \"{value}\".");
+                if (Refused("Pick", element))
+                    return;
                 Act(() =>
                 {
                     SetFocused(datePicker, true);
@@ -593,6 +597,24 @@ namespace PhoneStandIn
             Settle();
         }
 
+        /// <summary>A phone lets no finger act on a control that is disabled, or inside one that is: says so and
+        /// prints the screen again.</summary>
+        bool Refused(string action, ScreenElement element)
+        {
+            var enabled = _dispatcher.Invoke(() =>
+            {
+                if (element.Target is MenuItem item)
+                    return item.IsEnabled;
+                for (var e = element.Target as Element; e != null; e = e.Parent)
+                    if (e is VisualElement visual && !visual.IsEnabled)
+                        return false;
+                return true;
+            });
+            if (!enabled)
+                Act(() => Print($"{action}: nothing happens on {element.Line}: it is disabled."));
+            return !enabled;
+        }
+
         void Settle()
         {
             var answered = 0;
@@ -615,6 +637,9 @@ namespace PhoneStandIn
             var reader = _dispatcher.Invoke(() =>
             {
                 EnablePages();
+                // A picker is a dialog over its page: it closes when another page comes up.
+                if (_openPicker != null && ScreenReader.VisiblePage(_app?.MainPage) != PageOf(_openPicker))
+                    ClosePicker(_openPicker);
                 return ScreenReader.Read(_app, _openPicker, OpenDialog, Hook);
             });
             IsIdle = idle;
@@ -759,6 +784,13 @@ namespace PhoneStandIn
             {
                 SetFocused(element, false);
             }
+        }
+
+        static Page PageOf(Element element)
+        {
+            while (element != null && !(element is Page))
+                element = element.Parent;
+            return (Page)element;
         }
 
         void ClosePicker(Picker picker)

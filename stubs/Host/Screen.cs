@@ -142,7 +142,7 @@ namespace PhoneStandIn
             if (element is VisualElement visual)
             {
                 _seen(visual);
-                if (!visual.IsVisible)
+                if (!Shown(visual))
                 {
                     See(element);
                     return;
@@ -232,7 +232,7 @@ namespace PhoneStandIn
             {
                 var child = children[i];
                 _seen(child);
-                if (!child.IsVisible)
+                if (!Shown(child))
                     continue;
                 var isFooter = list.LoadMoreOption != LoadMoreOption.None && i == children.Count - 1;
                 if (isFooter && child is Button button)
@@ -313,6 +313,9 @@ namespace PhoneStandIn
 
         static IEnumerable<Element> One(Element element) => element == null ? Enumerable.Empty<Element>() : new[] { element };
 
+        /// <summary>A phone shows nothing of an element that is hidden or fully transparent.</summary>
+        static bool Shown(VisualElement element) => element.IsVisible && element.Opacity > 0;
+
         static bool IsTappable(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
         /// <summary>The texts a tappable area or a list item shows, in order; pictures: name every picture (a list
@@ -322,7 +325,7 @@ namespace PhoneStandIn
             var texts = new List<string>();
             void Collect(Element e)
             {
-                if (e is VisualElement v && !v.IsVisible)
+                if (e is VisualElement v && !Shown(v))
                     return;
                 switch (e)
                 {

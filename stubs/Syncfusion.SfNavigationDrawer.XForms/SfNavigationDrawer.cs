@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's SfNavigationDrawer (Syncfusion.SfNavigationDrawer.XForms), which is licensed and not
-// served here: a plain ContentView that shows DrawerContentView while IsOpen and ContentView otherwise.
+// served here: a plain ContentView that shows DrawerContentView while IsOpen and ContentView otherwise. Both stay
+// in its layout, so the one not shown keeps the drawer's binding context.
 using Xamarin.Forms;
 
 namespace Syncfusion.SfNavigationDrawer.XForms
@@ -21,10 +22,21 @@ namespace Syncfusion.SfNavigationDrawer.XForms
         public double DrawerWidth { get; set; }
         public Position Position { get; set; }
 
+        readonly ContentView _content = new ContentView();
+        readonly ContentView _drawer = new ContentView { IsVisible = false };
+
+        public SfNavigationDrawer()
+        {
+            Content = new Grid { Children = { _content, _drawer } };
+        }
+
         static void OnChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var drawer = (SfNavigationDrawer)bindable;
-            drawer.Content = drawer.IsOpen ? drawer.DrawerContentView : drawer.ContentView;
+            drawer._content.Content = drawer.ContentView;
+            drawer._drawer.Content = drawer.DrawerContentView;
+            drawer._content.IsVisible = !drawer.IsOpen;
+            drawer._drawer.IsVisible = drawer.IsOpen;
         }
     }
 }

@@ -91,6 +91,22 @@ namespace MemberMobileApp.Tests
             Lists.Ordered(phone.Items().Select(i => Lists.Date(i, dateCaption)), ascending: false);
             Assert.Empty(phone.Errors);
         }
+
+        [Theory]
+        [InlineData("My Claims")]
+        [InlineData("My Referrals")]
+        public async Task TheOfflineMessageGoesOnceTheListLoadsAgain(string drawerItem)
+        {
+            using var phone = await Lists.OpenAsync(drawerItem);
+            phone.Offline();
+            phone.Sort(1);
+            Assert.True(phone.Shows("You appear to be offline"), phone.Screen);
+
+            phone.Online();
+            phone.Sort(2);
+            Assert.Equal(10, phone.Items().Count);
+            Assert.False(phone.Shows("You appear to be offline"), phone.Screen);
+        }
     }
 
     public class ClaimsTests
@@ -122,6 +138,8 @@ namespace MemberMobileApp.Tests
                 phone.Tap(phone.Find(section, "tap"));
                 set();
                 phone.Tap(phone.Find("Apply", "button"));
+                if (!phone.Shows("record(s) loaded"))
+                    phone.More(); // the next page keeps the filter
                 Assert.NotEmpty(phone.Items());
                 Assert.All(phone.Items(), i => Assert.True(keeps(i), i));
                 Lists.Ordered(phone.Items().Select(Served), ascending: false);

@@ -19,7 +19,9 @@ namespace MemberMobileApp.Tests
             using var phone = await Phone.SignedInAsync("dmorgan", new HostOptions { Position = (39.1638, -119.7674) });
             phone.Open("Settings");
             phone.Toggle(Switch(phone, "Location Services"));
-            phone.Find("Manual Search (Location Off)", "tap");
+            phone.Tap(phone.Find("Manual Search (Location Off)", "tap"));
+            Assert.DoesNotContain(phone.Elements, e => e.Kind == "picker"); // the row is disabled with GPS off
+            Assert.False(phone.Shows("Biometric Services")); // no fingerprint reader
             phone.Open("Find a Provider");
             Assert.Contains("(Enter City, State, Zip, or County) \"\"", phone.Screen);
 

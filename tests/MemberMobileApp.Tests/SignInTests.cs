@@ -34,6 +34,8 @@ namespace MemberMobileApp.Tests
         public async Task AWrongPasswordFailsAndTryAgainGoesBackToLogin()
         {
             using var phone = await Phone.StartAsync();
+            phone.Tap(phone.Find("Login", "toolbar"));
+            phone.Find("Invalid username and/or password", "label");
 
             phone.SignIn("dmorgan", "wrong");
             Assert.Contains("(LoggingInView", phone.Screen);

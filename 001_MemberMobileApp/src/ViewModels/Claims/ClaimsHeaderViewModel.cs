@@ -556,8 +556,6 @@ namespace MemberMobileApp.ViewModels.Claims
                         null, null, null, _pageSize, _pageNo * _pageSize, "service date", false);
                 }
 
-                // Exits early while leaving ShowNoConnection true; none of the code shown sets it
-                // back to false, even after a later load succeeds.
                 if (searchResults?.HttpStatusCode == System.Net.HttpStatusCode.ServiceUnavailable)
                 {
                     IsBusy = false;
@@ -568,6 +566,7 @@ namespace MemberMobileApp.ViewModels.Claims
 
                 var claimsCount = searchResults?.Data?.Results?.Count();
 
+                ShowNoConnection = false;
                 // "No results" appears only for an empty first page; an empty later page keeps the
                 // rows already shown.
                 ShowNoResults = (_pageNo == 0 && (claimsCount == 0 || claimsCount == null));

@@ -471,6 +471,7 @@ namespace MemberMobileApp.ViewModels.Referrals
                 }
                 else
                 {
+                    ShowNoConnection = false;
                     var needPaging = viewReferral?.Data?.Results?.Count();
                     // No-results shows only on the first page, so an empty later page leaves the
                     // items already loaded on screen. A missing result list counts as empty.

@@ -51,12 +51,12 @@ namespace MemberMobileApp.Views.Account
             SetValue(ViewModelLocator.AutoWireViewModelProperty, true);
             SetValue(NavigationBarAttachedProperty.TextColorProperty, FindResource("DarkGrayColor"));
             SetValue(NavigationPage.BackButtonTitleProperty, "");
-            ControlTemplate = (ControlTemplate)FindResource("MainPageTemplate");
-            SetValue(IosPage.UseSafeAreaProperty, true);
-
+            // Added before the control template is set, so the item takes the page's binding context.
             var loginToolbarItem = new ToolbarItem { Text = "Login" };
             loginToolbarItem.SetBinding(MenuItem.CommandProperty, "LoginCommand");
             ToolbarItems.Add(loginToolbarItem);
+            ControlTemplate = (ControlTemplate)FindResource("MainPageTemplate");
+            SetValue(IosPage.UseSafeAreaProperty, true);
 
             var scrollView = new ScrollView();
 
