@@ -2,6 +2,8 @@
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using PhoneStandIn;
+using StubServer;
 using Xunit;
 
 namespace MemberMobileApp.Tests
@@ -68,6 +70,21 @@ namespace MemberMobileApp.Tests
 
             phone.Find("No ID card is available", "label");
             Assert.DoesNotContain(phone.Elements, e => e.Kind == "item");
+        }
+
+        [Fact]
+        public async Task AListThatCannotLoadSaysSo()
+        {
+            var server = await ServerStandIn.StartAsync();
+            using var phone = await Phone.StartAsync(new HostOptions { ServerUrl = server.BaseAddress() });
+            // A new phone: the device verification page, whose menu opens the cards before any are cached.
+            phone.SignIn("dmorgan");
+            await server.StopAsync();
+            await server.DisposeAsync();
+
+            phone.Open("ID Card");
+            Assert.True(phone.Shows("You appear to be offline"), phone.Screen);
+            Assert.False(phone.Shows("(loading)"), phone.Screen);
         }
 
         [Fact]

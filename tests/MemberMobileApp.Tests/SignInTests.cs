@@ -1,11 +1,13 @@
 // Sign in, device verification, logout and session timeout against the server stand-in (issue 4).
 using System;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using MemberMobileApp.Helpers;
 using MemberMobileApp.Models.Authentication;
 using MemberMobileApp.Services.Authentication;
 using MemberMobileApp.Services.Cache;
+using MemberMobileApp.Services.RequestProvider;
 using PhoneStandIn;
 using Xunit;
 
@@ -44,6 +46,14 @@ namespace MemberMobileApp.Tests
             phone.Tap(phone.Find("Try again", "button"));
             Assert.Contains("(AccountView", phone.Screen);
             Assert.False(phone.Shows("Invalid username"));
+
+            // The request provider hands on the identity server's own answer.
+            var reply = await DependencyInjection.Resolve<IRequestProvider>().PostStandardFormsDataRequestAsync<ClientRequestHeader, ClientRequestResponse>(
+                GlobalSettings.TokenEndpoint, new ClientRequestHeader
+                {
+                    GrantType = "password", UserName = "dmorgan", Password = "wrong", ClientId = GlobalSettings.ClientId, ClientSecret = GlobalSettings.ClientSecret
+                });
+            Assert.Equal(HttpStatusCode.BadRequest, reply.HttpStatusCode);
         }
 
         [Fact]

@@ -1,7 +1,14 @@
 // The start: the app opens on its login page.
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using MemberMobileApp.Helpers;
+using MemberMobileApp.Services.Printing;
+using MemberMobileApp.Services.Share;
 using PhoneStandIn;
+using Xamarin.Forms;
 using Xunit;
 
 namespace MemberMobileApp.Tests
@@ -54,6 +61,38 @@ namespace MemberMobileApp.Tests
             using var again = await Phone.StartAsync(new HostOptions { Rooted = true, DataFolder = options.DataFolder });
             Assert.Empty(again.Dialogs);
             Assert.Contains("(AccountView", again.Screen);
+        }
+
+        [Fact]
+        public async Task ARootedDeviceEndsTheAppAfterNo()
+        {
+            // The app ends its own process, so the phone runs as a program of its own here.
+            var folder = Path.Combine(Path.GetTempPath(), "MemberMobileApp.Tests", Guid.NewGuid().ToString("N"));
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+            foreach (var argument in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--rooted", "--data", folder, "--output", folder })
+                start.ArgumentList.Add(argument);
+            using var phone = Process.Start(start);
+            try
+            {
+                phone.StandardInput.WriteLine("No");
+                var screen = phone.StandardOutput.ReadToEndAsync();
+                Assert.True(phone.WaitForExit(60_000), "The app kept running after No.");
+                Assert.Contains("Do you want to proceed? [Yes] [No] -> No", await screen);
+            }
+            finally
+            {
+                if (!phone.HasExited)
+                    phone.Kill();
+            }
+        }
+
+        [Fact]
+        public async Task TheContainerHandsOnTheDeviceServices()
+        {
+            using var phone = await Phone.StartAsync();
+
+            Assert.Same(DependencyService.Get<IPrintService>(), DependencyInjection.Resolve<IPrintService>());
+            Assert.Same(DependencyService.Get<IShareService>(), DependencyInjection.Resolve<IShareService>());
         }
     }
 }

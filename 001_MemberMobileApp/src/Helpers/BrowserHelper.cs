@@ -21,8 +21,8 @@ namespace MemberMobileApp.Helpers
             int red = Convert.ToInt32("0xffffff".Substring(2, 2), 16);
             int green = Convert.ToInt32("0xffffff".Substring(4, 2), 16);
             int blue = Convert.ToInt32("0xffffff".Substring(6, 2), 16);
-            // Alpha is set to 0 while each channel takes its parsed value.
-            ShareColor backColor = new ShareColor() { A = 0, R = red, G = green, B = blue };
+            // A solid colour: alpha is opaque and each channel takes its parsed value.
+            ShareColor backColor = new ShareColor() { A = 255, R = red, G = green, B = blue };
 
             // Present the browser
             BrowserOptions options = new BrowserOptions()

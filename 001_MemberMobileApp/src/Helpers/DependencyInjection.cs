@@ -115,11 +115,12 @@ namespace MemberMobileApp.Helpers
             builder.RegisterType<UserSettingsService>().As<IUserSettingsService>().SingleInstance();
             builder.RegisterType<CertificatePinning>().As<ICertificatePinning>().SingleInstance();
             builder.RegisterType<SessionService>().As<ISessionService>().SingleInstance();
-            builder.RegisterType<IAppVersionService>();
-            builder.RegisterType<IGeolocator>();
-            builder.RegisterType<ILocalize>();
-            builder.RegisterType<IPrintService>();
-            builder.RegisterType<IShareService>();
+            // The device's own services come from the platform project, through DependencyService.
+            builder.Register(c => Xamarin.Forms.DependencyService.Get<IAppVersionService>());
+            builder.Register(c => CrossGeolocator.Current);
+            builder.Register(c => Xamarin.Forms.DependencyService.Get<ILocalize>());
+            builder.Register(c => Xamarin.Forms.DependencyService.Get<IPrintService>());
+            builder.Register(c => Xamarin.Forms.DependencyService.Get<IShareService>());
 
             // UseMockData is read only here, when the container is built; a changed value takes
             // effect only after RegisterDependencies runs again. Both branches register the same

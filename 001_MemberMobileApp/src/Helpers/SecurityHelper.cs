@@ -33,8 +33,9 @@ namespace MemberMobileApp.Helpers
                 {
                     // The answer is stored, so Yes is never asked again, while No leaves the flag
                     // false and the prompt returns on the next check. IsDeviceRooted is only read
-                    // here; if nothing has set it, the default false skips the prompt.
-                    Process.GetCurrentProcess().CloseMainWindow();
+                    // here; if nothing has set it, the default false skips the prompt. A phone app
+                    // has no main window to close, so the process itself ends.
+                    Process.GetCurrentProcess().Kill();
                 }
             }
         }

@@ -9,9 +9,9 @@ namespace MemberMobileApp.Helpers
         {
             await Task.Factory.StartNew(state =>
             {
-                // Task.Run returns at once, so the awaited task completes when the action is
-                // queued, not when it finishes.
-                Task.Run(process);
+                // The action runs on this background task, so the awaited task completes when it
+                // returns, and an exception it throws reaches the caller.
+                process();
             }, TaskCreationOptions.LongRunning);
         }
     }

@@ -77,7 +77,7 @@ namespace MemberMobileApp.Services.Accumulators
                         OutNetworkOOPIndRemaining = 2500.0M,
                         OutNetworkOOPFamMaxDeductible = 16000.0M,
                         OutNetworkOOPFamMetDeductible = 15500.0M,
-                        OutNetworkOOPFamRemaining = 50.0M,
+                        OutNetworkOOPFamRemaining = 500.0M,
                         AccumulatorYear = 2018,
 
                     },
@@ -109,7 +109,7 @@ namespace MemberMobileApp.Services.Accumulators
                         OutNetworkOOPIndRemaining = 2500.0M,
                         OutNetworkOOPFamMaxDeductible = 16000.0M,
                         OutNetworkOOPFamMetDeductible = 15500.0M,
-                        OutNetworkOOPFamRemaining = 50.0M,
+                        OutNetworkOOPFamRemaining = 500.0M,
                         AccumulatorYear = 2018,
                     },
                     //THIRD

@@ -205,9 +205,8 @@ namespace MemberMobileApp.Services.RequestProvider
 
                 var serialized = await response.Content.ReadAsStringAsync();
 
-                // OK is reported for every response that completes, including non-success codes,
-                // because HandleResponse does not throw.
-                return (System.Net.HttpStatusCode.OK, serialized);
+                // The server's own status is reported, so a non-success code reaches the caller.
+                return (response.StatusCode, serialized);
             }
             catch (TaskCanceledException e)
             {

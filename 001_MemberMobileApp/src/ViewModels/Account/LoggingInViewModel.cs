@@ -221,6 +221,8 @@ namespace MemberMobileApp.ViewModels.Account
             }
             catch (Exception ex)
             {
+                LoginErrorMessage = "We are unable to log you in right now. Please try again.";
+                ShowLoginError = true;
                 await LoggingService.ExceptionLogging(Settings.UserId, "LoggingInViewModel - Login", ex);
             }
             finally

@@ -223,6 +223,7 @@ namespace MemberMobileApp.ViewModels.Claims
             }
             catch (Exception ex)
             {
+                ShowNoResults = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, $"{nameof(ClaimDetailsViewModel)} - LoadMemberEob()", ex);
             }
             finally

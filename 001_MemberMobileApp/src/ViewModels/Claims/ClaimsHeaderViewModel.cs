@@ -43,10 +43,11 @@ namespace MemberMobileApp.ViewModels.Claims
         /// </summary>
         private int _pageNo;
         /// <summary>
-        /// Decides whether LoadMoreAsync rebuilds the filter or reuses the navigation data, so that
-        /// later pages match the first one.
+        /// Decides whether LoadMoreAsync reuses the last applied filter or the navigation data, so
+        /// that later pages match the first one.
         /// </summary>
         private bool _isFilterState = false;
+        private ClaimsFilter _appliedFilter;
         private string _searchText;
         private bool _showError;
         private bool _isFilterOpen;
@@ -342,7 +343,7 @@ namespace MemberMobileApp.ViewModels.Claims
                 {
                     _pageNo = 0;
                     IsMoreResults = true;
-                    await RefreshResults(_isFilterState ? GetFilter() : _navigationData, true);
+                    await RefreshResults(_isFilterState ? _appliedFilter : _navigationData, true);
                 }
             }
             catch (Exception ex)
@@ -380,10 +381,8 @@ namespace MemberMobileApp.ViewModels.Claims
                         await RefreshResults(_navigationData, false);
                     else
                     {
-                        // The filter is rebuilt from the current bound values, so any edits made
-                        // since the last Apply take effect from the next page.
-                        var filter = GetFilter();
-                        await RefreshResults(filter, false);
+                        // The next page keeps the filter of the last Apply, not edits made since.
+                        await RefreshResults(_appliedFilter, false);
                     }
                 }
             }
@@ -453,7 +452,7 @@ namespace MemberMobileApp.ViewModels.Claims
                 // Sets ShowInitLoad to stop LoadMoreAsync and SortByAsync from running while the
                 // reload is in progress, and RefreshResults clears it once it finishes.
                 ShowInitLoad = true;
-                var filter = GetFilter();
+                var filter = _appliedFilter = GetFilter();
                 // Must be reset before RefreshResults so the first filtered page starts at offset
                 // 0 and paging can start again after being set to -1.
                 _pageNo = 0; // This resets the page number for filter requests
@@ -598,13 +597,15 @@ namespace MemberMobileApp.ViewModels.Claims
                     else //If no error then turn off paging
                         TurnOffPageLoading();
                 }
-                // When an exception is thrown above, these never run, so IsBusy and ShowInitLoad
-                // stay true and block LoadMoreAsync and sorting.
                 IsBusy = false;
                 ShowInitLoad = false;
             }
             catch (Exception ex)
             {
+                // A failed load shows the error and leaves paging, sorting and filtering free.
+                IsBusy = false;
+                ShowInitLoad = false;
+                ShowError = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "CLaimHeadersResults - RefreshResults", ex);
             }
         }

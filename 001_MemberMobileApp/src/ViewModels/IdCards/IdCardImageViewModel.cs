@@ -286,8 +286,8 @@ namespace MemberMobileApp.ViewModels.IdCards
                     {
                         ShowResults = true;
 
-                        // Invalid or null base64 throws here and lands in the catch, which sets
-                        // IsError but leaves ShowInitLoad true and ShowResults already true.
+                        // Invalid or null base64 throws here and lands in the catch, which shows the
+                        // error in place of the results.
                         byte[] frontByteArray = Convert.FromBase64String(cachedIdCard.CardFrontBinaryString);
                         byte[] backByteArray = Convert.FromBase64String(cachedIdCard.CardBackBinaryString);
 
@@ -322,6 +322,8 @@ namespace MemberMobileApp.ViewModels.IdCards
             catch (Exception ex)
             {
                 IsError = true;
+                ShowResults = false;
+                ShowInitLoad = false;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "IdCardImageViewModel - GetIdCardAsync", ex);
             }
 

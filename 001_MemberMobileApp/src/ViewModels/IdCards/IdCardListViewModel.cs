@@ -109,18 +109,15 @@ namespace MemberMobileApp.ViewModels.IdCards
                 {
                     var results = await _idCardsService.GetAvailableCardsAsync(Settings.MemberNumber);
 
-                    // Only a 503 response is treated as no connection; other failures fall through
-                    // with whatever data came back.
-                    if (results != null && results.HttpStatusCode == HttpStatusCode.ServiceUnavailable)
+                    // A 503, or any reply without data (a failed request or none at all), shows the
+                    // no-connection state.
+                    if (results?.Data?.Results == null || results.HttpStatusCode == HttpStatusCode.ServiceUnavailable)
                     {
                         ShowInitLoad = false;
                         ShowNoConnection = true;
                         return;
                     }
 
-                    // A null result or missing data leaves cachedIdCards null, and the
-                    // ObservableCollection constructor below throws on null, so the catch logs it
-                    // and ShowInitLoad stays true.
                     cachedIdCards = results?.Data?.Results.GetLatestOnly();
                 }
 

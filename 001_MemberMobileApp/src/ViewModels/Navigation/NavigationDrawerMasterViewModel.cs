@@ -77,6 +77,9 @@ namespace MemberMobileApp.ViewModels.Navigation
 
         private async Task NavigationItemActionAsync(NavigationDrawerItem item)
         {
+            // A tap while a navigation runs is dropped and leaves the guard to that navigation.
+            if (isNavigating)
+                return;
             try
             {
                 if (item.ViewModelType != null && !isNavigating)
@@ -93,8 +96,8 @@ namespace MemberMobileApp.ViewModels.Navigation
             {
                 await LoggingService.ExceptionLogging(Settings.UserId, "NavigationDrawerMasterViewModel - NavigationItemActionAsync", ex);
             }
-            // Keeps the guard set for one second after every tap, including taps that did not
-            // navigate, to absorb repeated taps while the transition finishes.
+            // Keeps the guard set for one second after the tap, to absorb repeated taps while the
+            // transition finishes.
             await Task.Delay(1000);
             isNavigating = false;
         }

@@ -670,7 +670,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                         : Distance[DistanceIndex].Substring(0, Distance[DistanceIndex].IndexOf(" ", StringComparison.Ordinal)),
                     SearchLatitude = ProviderSearchHelper.SearchLatitude,
                     SearchLongitude = ProviderSearchHelper.SearchLongitude,
-                    SearchLocation = "",
+                    SearchLocation = ProviderSearchHelper.SearchLocation,
                     ShowDistance = ProviderSearchHelper.ShowDistance
                 };
                 // As in quick search, "0"/"0" from the helper means no usable position, so the
@@ -698,7 +698,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 if (SearchTextPlace?.Length >= 2 && !_autoFillLocationStarted)
                 {
                     _autoFillLocationStarted = true;
-                    if (InNetworkSearch) _directoryNames = await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber);
+                    _directoryNames = InNetworkSearch ? await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber) : string.Empty;
 
                     var apiResult = await _providerDirectoryService.GetProviderSearchAutoCompleteAsync(SearchTextPlace, AcceptingNewPatients.ToString(), _directoryNames, "All Plans", "All Provider Types");
                     if (apiResult?.Data?.Results != null)

@@ -53,7 +53,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         /// </summary>
         private bool _showError;
 
-        private string userId = "test";
+        private string userId => Settings.MemberNumber;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ProviderDetailsViewModel" /> class.
@@ -188,9 +188,9 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 // An empty ProviderDetails is set first so bindings have an object while the
                 // request is outstanding.
                 ProviderDetails = new ProviderDetails();
-                // Not awaited because the method is async void: the pin work runs alongside the
-                // detail request, and its exceptions never reach this try block.
-                AddDefaultMapLocation();
+                // Awaited before the detail request, so the facility pins built from its result
+                // replace the default and current-location pins, never the other way round.
+                await AddDefaultMapLocation();
                 var providerDetailResult = await _providerDirectoryService.GetProviderDetailAsync(_searchParams.ProviderID);
                 // A result with data wins over errors; a null result or an empty Results list with
                 // no errors leaves the screen blank with ShowError false.
@@ -217,6 +217,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             }
             catch (Exception ex)
             {
+                ShowError = true;
                 await LoggingService.ExceptionLogging(userId, "ProviderDetails - InitializeAsync", ex);
             }
             finally
@@ -291,7 +292,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         /// <summary>
         /// Adds the default map location.
         /// </summary>
-        private async void AddDefaultMapLocation()
+        private async Task AddDefaultMapLocation()
         {
             try
             {
@@ -367,9 +368,8 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 }
 
                 // Null distances map to float.MaxValue, so facilities without coordinates sort
-                // last. The result is a deferred LINQ query, re-sorted each time Facilities is
-                // enumerated.
-                detail.Facilities = detail.Facilities.OrderBy(f => f.Distance ?? float.MaxValue);
+                // last. The sorted list is kept, so the view can bind to its Count.
+                detail.Facilities = detail.Facilities.OrderBy(f => f.Distance ?? float.MaxValue).ToList();
                 // Assigned only after distances are set, so the view sees the list already sorted.
                 ProviderDetails = detail;
                 // Pins depend on the sorted Facilities just assigned, so this must come after that

@@ -261,10 +261,10 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 {
                     await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderQuickSearchViewModel - GoToAdvancedSearchAsync", ex);
                 }
+                // Holds isNavigating for one second after navigation to swallow repeated taps.
+                await Task.Delay(1000);
+                isNavigating = false;
             }
-            // Holds isNavigating for one second after navigation to swallow repeated taps.
-            await Task.Delay(1000);
-            isNavigating = false;
         }
 
         async Task SearchCommandAsync()
@@ -295,7 +295,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     var searchParams = new SearchParams
                     {
                         SearchText = SearchText?.Trim(),
-                        SearchLocation = "",
+                        SearchLocation = ProviderSearchHelper.SearchLocation,
                         AcceptingNewPatients = IsNewPatientAcceptChecked,
                         SearchLatitude = ProviderSearchHelper.SearchLatitude,
                         SearchLongitude = ProviderSearchHelper.SearchLongitude,
@@ -322,11 +322,11 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     // problem and shows the network-down page.
                     await NavigationService.NavigateToAsync<NetworkDownViewModel, CustomNavigationView>(null);
                 }
+                // The one-second delay keeps isNavigating set after navigation, so a double tap
+                // cannot push the results page twice. An ignored tap leaves the guard alone.
+                await Task.Delay(1000);
+                isNavigating = false;
             }
-            // The one-second delay keeps isNavigating set after navigation, so a double tap cannot
-            // push the results page twice. It also runs when the tap was ignored.
-            await Task.Delay(1000);
-            isNavigating = false;
         }
 
         async Task RefreshSearchTextAutoCompleteAsync(string startsWith)
@@ -335,7 +335,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             {
                 // The member's directories are refetched on each autocomplete call so suggestions
                 // match the in-network filter.
-                if(IsInNetworkSearchChecked) _directoryNames = await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber);
+                _directoryNames = IsInNetworkSearchChecked ? await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber) : string.Empty;
 
                 // Plan and provider-type filters are fixed to their widest values for quick
                 // search.
@@ -361,7 +361,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         {
             try
             {
-                if (IsInNetworkSearchChecked) _directoryNames = await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber);
+                _directoryNames = IsInNetworkSearchChecked ? await ProviderSearchHelper.GetMemberDirectories(Settings.MemberNumber) : string.Empty;
 
                 var apiResult = await _providerDirectoryService.GetProviderSearchAutoCompleteAsync(startsWith, IsNewPatientAcceptChecked.ToString(), _directoryNames, "All Plans", "All Provider Types");
                 if (apiResult?.Data?.Results != null)

@@ -41,7 +41,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         private int _sortingselectedindex;
         private string _searchText;
         private bool _showError;
-        private string userId = "test1234";
+        private string userId => Settings.MemberNumber;
         private bool _clearResults;
 
         public ProviderSearchResultsViewModel(IProviderDirectoryService providerDirectoryService, IGpsService gpsService)
@@ -362,13 +362,15 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     }
                 }
 
-                // These flags are reset only on success; an exception leaves the busy and loading
-                // indicators on.
                 IsBusy = false;
                 ShowInitLoad = false;
             }
             catch (Exception ex)
             {
+                // A failed load shows the error and leaves later pages and sorts free.
+                IsBusy = false;
+                ShowInitLoad = false;
+                ShowError = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderSearchResults - RefreshResults", ex);
             }
         }

@@ -100,7 +100,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
             // When the text is empty, latitude and longitude stay null, so no coordinates are set
             // for the search.
-            SearchLocation = "";
+            SearchLocation = searchLocation;
             SearchLatitude = latitude;
             SearchLongitude = longitude;
             ShowDistance = showDistance;

@@ -519,6 +519,10 @@ namespace MemberMobileApp.ViewModels.Referrals
             }
             catch (Exception ex)
             {
+                // A failed load shows the error and leaves later pages and sorts free.
+                IsBusy = false;
+                ShowInitLoad = false;
+                ShowError = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "ReferralHeaderViewModel - RefreshResults", ex);
             }
         }

@@ -147,7 +147,7 @@ namespace MemberMobileApp.Views.ProviderDirectory
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             facilitiesList.SetBinding(SfListView.ItemsSourceProperty, "ProviderDetails.Facilities");
-            facilitiesList.SetBinding(VisualElement.HeightRequestProperty, new Binding("ProviderDetails.Facilities.Count",
+            facilitiesList.SetBinding(VisualElement.IsVisibleProperty, new Binding("ProviderDetails.Facilities.Count",
                 converter: (IValueConverter)StaticResource("CountToBoolConverter")));
 
             var facilityTemplate = new DataTemplate();
