@@ -75,12 +75,11 @@ namespace MemberMobileApp.Tests
         [Fact]
         public async Task AListThatCannotLoadSaysSo()
         {
-            var server = await ServerStandIn.StartAsync();
+            await using var server = await ServerStandIn.StartAsync();
             using var phone = await Phone.StartAsync(new HostOptions { ServerUrl = server.BaseAddress() });
             // A new phone: the device verification page, whose menu opens the cards before any are cached.
             phone.SignIn("dmorgan");
             await server.StopAsync();
-            await server.DisposeAsync();
 
             phone.Open("ID Card");
             Assert.True(phone.Shows("You appear to be offline"), phone.Screen);

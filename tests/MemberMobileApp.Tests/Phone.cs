@@ -15,11 +15,14 @@ namespace MemberMobileApp.Tests
         public static Task<PhoneHost> StartAsync(HostOptions options = null)
         {
             options = options ?? new HostOptions();
-            var folder = Path.Combine(Path.GetTempPath(), "MemberMobileApp.Tests", Guid.NewGuid().ToString("N"));
+            var folder = NewFolder();
             options.DataFolder = options.DataFolder ?? Path.Combine(folder, "data");
             options.OutputFolder = Path.Combine(folder, "output");
             return PhoneHost.StartAsync(options);
         }
+
+        /// <summary>A new folder name for one phone's storage and output.</summary>
+        public static string NewFolder() => Path.Combine(Path.GetTempPath(), "MemberMobileApp.Tests", Guid.NewGuid().ToString("N"));
 
         /// <summary>Starts a new phone and signs the user in, through the device verification a new phone needs.</summary>
         public static async Task<PhoneHost> SignedInAsync(string user = "dmorgan", HostOptions options = null)

@@ -67,7 +67,7 @@ namespace MemberMobileApp.Tests
         public async Task ARootedDeviceEndsTheAppAfterNo()
         {
             // The app ends its own process, so the phone runs as a program of its own here.
-            var folder = Path.Combine(Path.GetTempPath(), "MemberMobileApp.Tests", Guid.NewGuid().ToString("N"));
+            var folder = Phone.NewFolder();
             var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
             foreach (var argument in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--rooted", "--data", folder, "--output", folder })
                 start.ArgumentList.Add(argument);

@@ -34,6 +34,7 @@ using MemberMobileApp.ViewModels.Referrals;
 using MemberMobileApp.ViewModels.UserSettings;
 using MemberMobileApp.Services.Logging;
 using MemberMobileApp.Services.RequestProvider;
+using Xamarin.Forms;
 
 namespace MemberMobileApp.Helpers
 {
@@ -116,11 +117,11 @@ namespace MemberMobileApp.Helpers
             builder.RegisterType<CertificatePinning>().As<ICertificatePinning>().SingleInstance();
             builder.RegisterType<SessionService>().As<ISessionService>().SingleInstance();
             // The device's own services come from the platform project, through DependencyService.
-            builder.Register(c => Xamarin.Forms.DependencyService.Get<IAppVersionService>());
+            builder.Register(c => DependencyService.Get<IAppVersionService>());
             builder.Register(c => CrossGeolocator.Current);
-            builder.Register(c => Xamarin.Forms.DependencyService.Get<ILocalize>());
-            builder.Register(c => Xamarin.Forms.DependencyService.Get<IPrintService>());
-            builder.Register(c => Xamarin.Forms.DependencyService.Get<IShareService>());
+            builder.Register(c => DependencyService.Get<ILocalize>());
+            builder.Register(c => DependencyService.Get<IPrintService>());
+            builder.Register(c => DependencyService.Get<IShareService>());
 
             // UseMockData is read only here, when the container is built; a changed value takes
             // effect only after RegisterDependencies runs again. Both branches register the same

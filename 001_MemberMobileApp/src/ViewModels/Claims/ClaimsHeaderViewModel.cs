@@ -597,16 +597,17 @@ namespace MemberMobileApp.ViewModels.Claims
                     else //If no error then turn off paging
                         TurnOffPageLoading();
                 }
-                IsBusy = false;
-                ShowInitLoad = false;
             }
             catch (Exception ex)
             {
-                // A failed load shows the error and leaves paging, sorting and filtering free.
-                IsBusy = false;
-                ShowInitLoad = false;
                 ShowError = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "CLaimHeadersResults - RefreshResults", ex);
+            }
+            finally
+            {
+                // Also after a failed load, so paging, sorting and filtering stay free.
+                IsBusy = false;
+                ShowInitLoad = false;
             }
         }
         public bool ShowNoConnection

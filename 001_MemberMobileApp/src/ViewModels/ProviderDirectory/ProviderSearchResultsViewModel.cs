@@ -361,17 +361,17 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                         }
                     }
                 }
-
-                IsBusy = false;
-                ShowInitLoad = false;
             }
             catch (Exception ex)
             {
-                // A failed load shows the error and leaves later pages and sorts free.
-                IsBusy = false;
-                ShowInitLoad = false;
                 ShowError = true;
                 await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderSearchResults - RefreshResults", ex);
+            }
+            finally
+            {
+                // Also after a failed load, so later pages and sorts stay free.
+                IsBusy = false;
+                ShowInitLoad = false;
             }
         }
 
