@@ -1,5 +1,5 @@
 // Stand-in for Android.Runtime.ResourceIdManager of Mono.Android (no Android runtime here).
-// The resource ids of 002_MemberMobileAppDroid are fixed constants, so there is nothing to update.
+// The resource ids of MemberMobileApp.Droid are fixed constants, so there is nothing to update.
 namespace Android.Runtime
 {
     public static class ResourceIdManager
