@@ -7,1186 +7,1186 @@ namespace MemberMobileApp.Droid {
 		
 		public class Id {
 			
-			// aapt resource value: 0x7f0c0050
+			// aapt resource value: 0x7f0e0050
 			public const int ALT = 2131624016;
 			
-			// aapt resource value: 0x7f0c0051
+			// aapt resource value: 0x7f0e0051
 			public const int CTRL = 2131624017;
 			
-			// aapt resource value: 0x7f0c0066
+			// aapt resource value: 0x7f0e0066
 			public const int Content = 2131624038;
 			
-			// aapt resource value: 0x7f0c0052
+			// aapt resource value: 0x7f0e0052
 			public const int FUNCTION = 2131624018;
 			
-			// aapt resource value: 0x7f0c0067
+			// aapt resource value: 0x7f0e0067
 			public const int IconOnLeft = 2131624039;
 			
-			// aapt resource value: 0x7f0c0068
+			// aapt resource value: 0x7f0e0068
 			public const int IconOnRight = 2131624040;
 			
-			// aapt resource value: 0x7f0c0069
+			// aapt resource value: 0x7f0e0069
 			public const int ImageOnly = 2131624041;
 			
-			// aapt resource value: 0x7f0c00b8
+			// aapt resource value: 0x7f0e00b8
 			public const int Itemname = 2131624120;
 			
-			// aapt resource value: 0x7f0c0053
+			// aapt resource value: 0x7f0e0053
 			public const int META = 2131624019;
 			
-			// aapt resource value: 0x7f0c0054
+			// aapt resource value: 0x7f0e0054
 			public const int SHIFT = 2131624020;
 			
-			// aapt resource value: 0x7f0c0055
+			// aapt resource value: 0x7f0e0055
 			public const int SYM = 2131624021;
 			
-			// aapt resource value: 0x7f0c006a
+			// aapt resource value: 0x7f0e006a
 			public const int Title = 2131624042;
 			
-			// aapt resource value: 0x7f0c0175
+			// aapt resource value: 0x7f0e0175
 			public const int action0 = 2131624309;
 			
-			// aapt resource value: 0x7f0c0146
+			// aapt resource value: 0x7f0e0146
 			public const int actionIcon = 2131624262;
 			
-			// aapt resource value: 0x7f0c00a8
+			// aapt resource value: 0x7f0e00a8
 			public const int action_bar = 2131624104;
 			
-			// aapt resource value: 0x7f0c0001
+			// aapt resource value: 0x7f0e0001
 			public const int action_bar_activity_content = 2131623937;
 			
-			// aapt resource value: 0x7f0c00a7
+			// aapt resource value: 0x7f0e00a7
 			public const int action_bar_container = 2131624103;
 			
-			// aapt resource value: 0x7f0c00a3
+			// aapt resource value: 0x7f0e00a3
 			public const int action_bar_root = 2131624099;
 			
-			// aapt resource value: 0x7f0c0002
+			// aapt resource value: 0x7f0e0002
 			public const int action_bar_spinner = 2131623938;
 			
-			// aapt resource value: 0x7f0c0087
+			// aapt resource value: 0x7f0e0087
 			public const int action_bar_subtitle = 2131624071;
 			
-			// aapt resource value: 0x7f0c0086
+			// aapt resource value: 0x7f0e0086
 			public const int action_bar_title = 2131624070;
 			
-			// aapt resource value: 0x7f0c0172
+			// aapt resource value: 0x7f0e0172
 			public const int action_container = 2131624306;
 			
-			// aapt resource value: 0x7f0c00a9
+			// aapt resource value: 0x7f0e00a9
 			public const int action_context_bar = 2131624105;
 			
-			// aapt resource value: 0x7f0c0179
+			// aapt resource value: 0x7f0e0179
 			public const int action_divider = 2131624313;
 			
-			// aapt resource value: 0x7f0c010a
+			// aapt resource value: 0x7f0e010a
 			public const int action_fragment = 2131624202;
 			
-			// aapt resource value: 0x7f0c0109
+			// aapt resource value: 0x7f0e0109
 			public const int action_fragment_background = 2131624201;
 			
-			// aapt resource value: 0x7f0c0108
+			// aapt resource value: 0x7f0e0108
 			public const int action_fragment_root = 2131624200;
 			
-			// aapt resource value: 0x7f0c0173
+			// aapt resource value: 0x7f0e0173
 			public const int action_image = 2131624307;
 			
-			// aapt resource value: 0x7f0c0003
+			// aapt resource value: 0x7f0e0003
 			public const int action_menu_divider = 2131623939;
 			
-			// aapt resource value: 0x7f0c0004
+			// aapt resource value: 0x7f0e0004
 			public const int action_menu_presenter = 2131623940;
 			
-			// aapt resource value: 0x7f0c00a5
+			// aapt resource value: 0x7f0e00a5
 			public const int action_mode_bar = 2131624101;
 			
-			// aapt resource value: 0x7f0c00a4
+			// aapt resource value: 0x7f0e00a4
 			public const int action_mode_bar_stub = 2131624100;
 			
-			// aapt resource value: 0x7f0c0088
+			// aapt resource value: 0x7f0e0088
 			public const int action_mode_close_button = 2131624072;
 			
-			// aapt resource value: 0x7f0c0174
+			// aapt resource value: 0x7f0e0174
 			public const int action_text = 2131624308;
 			
-			// aapt resource value: 0x7f0c0181
+			// aapt resource value: 0x7f0e0181
 			public const int actions = 2131624321;
 			
-			// aapt resource value: 0x7f0c0061
+			// aapt resource value: 0x7f0e0061
 			public const int activated = 2131624033;
 			
-			// aapt resource value: 0x7f0c0089
+			// aapt resource value: 0x7f0e0089
 			public const int activity_chooser_view_content = 2131624073;
 			
-			// aapt resource value: 0x7f0c0045
+			// aapt resource value: 0x7f0e0045
 			public const int @add = 2131624005;
 			
-			// aapt resource value: 0x7f0c0035
+			// aapt resource value: 0x7f0e0035
 			public const int adjust_height = 2131623989;
 			
-			// aapt resource value: 0x7f0c0036
+			// aapt resource value: 0x7f0e0036
 			public const int adjust_width = 2131623990;
 			
-			// aapt resource value: 0x7f0c009c
+			// aapt resource value: 0x7f0e009c
 			public const int alertTitle = 2131624092;
 			
-			// aapt resource value: 0x7f0c007e
+			// aapt resource value: 0x7f0e007e
 			public const int all = 2131624062;
 			
-			// aapt resource value: 0x7f0c0056
+			// aapt resource value: 0x7f0e0056
 			public const int always = 2131624022;
 			
-			// aapt resource value: 0x7f0c0082
+			// aapt resource value: 0x7f0e0082
 			public const int @async = 2131624066;
 			
-			// aapt resource value: 0x7f0c003a
+			// aapt resource value: 0x7f0e003a
 			public const int auto = 2131623994;
 			
-			// aapt resource value: 0x7f0c013e
+			// aapt resource value: 0x7f0e013e
 			public const int background = 2131624254;
 			
-			// aapt resource value: 0x7f0c011b
+			// aapt resource value: 0x7f0e011b
 			public const int background_container = 2131624219;
 			
-			// aapt resource value: 0x7f0c0189
+			// aapt resource value: 0x7f0e0189
 			public const int background_imagein = 2131624329;
 			
-			// aapt resource value: 0x7f0c0188
+			// aapt resource value: 0x7f0e0188
 			public const int background_imageout = 2131624328;
 			
-			// aapt resource value: 0x7f0c0135
+			// aapt resource value: 0x7f0e0135
 			public const int bar1 = 2131624245;
 			
-			// aapt resource value: 0x7f0c0136
+			// aapt resource value: 0x7f0e0136
 			public const int bar2 = 2131624246;
 			
-			// aapt resource value: 0x7f0c0137
+			// aapt resource value: 0x7f0e0137
 			public const int bar3 = 2131624247;
 			
-			// aapt resource value: 0x7f0c004d
+			// aapt resource value: 0x7f0e004d
 			public const int beginning = 2131624013;
 			
-			// aapt resource value: 0x7f0c0083
+			// aapt resource value: 0x7f0e0083
 			public const int blocking = 2131624067;
 			
-			// aapt resource value: 0x7f0c005b
+			// aapt resource value: 0x7f0e005b
 			public const int bottom = 2131624027;
 			
-			// aapt resource value: 0x7f0c0131
+			// aapt resource value: 0x7f0e0131
 			public const int bottom_spacer = 2131624241;
 			
-			// aapt resource value: 0x7f0c00d3
+			// aapt resource value: 0x7f0e00d3
 			public const int browse_container_dock = 2131624147;
 			
-			// aapt resource value: 0x7f0c00d1
+			// aapt resource value: 0x7f0e00d1
 			public const int browse_dummy = 2131624145;
 			
-			// aapt resource value: 0x7f0c00d2
+			// aapt resource value: 0x7f0e00d2
 			public const int browse_frame = 2131624146;
 			
-			// aapt resource value: 0x7f0c0154
+			// aapt resource value: 0x7f0e0154
 			public const int browse_grid = 2131624276;
 			
-			// aapt resource value: 0x7f0c0156
+			// aapt resource value: 0x7f0e0156
 			public const int browse_grid_dock = 2131624278;
 			
-			// aapt resource value: 0x7f0c010c
+			// aapt resource value: 0x7f0e010c
 			public const int browse_headers = 2131624204;
 			
-			// aapt resource value: 0x7f0c00d5
+			// aapt resource value: 0x7f0e00d5
 			public const int browse_headers_dock = 2131624149;
 			
-			// aapt resource value: 0x7f0c010b
+			// aapt resource value: 0x7f0e010b
 			public const int browse_headers_root = 2131624203;
 			
-			// aapt resource value: 0x7f0c00d6
+			// aapt resource value: 0x7f0e00d6
 			public const int browse_title_group = 2131624150;
 			
-			// aapt resource value: 0x7f0c00d8
+			// aapt resource value: 0x7f0e00d8
 			public const int button = 2131624152;
 			
-			// aapt resource value: 0x7f0c008f
+			// aapt resource value: 0x7f0e008f
 			public const int buttonPanel = 2131624079;
 			
-			// aapt resource value: 0x7f0c0121
+			// aapt resource value: 0x7f0e0121
 			public const int button_start = 2131624225;
 			
-			// aapt resource value: 0x7f0c0176
+			// aapt resource value: 0x7f0e0176
 			public const int cancel_action = 2131624310;
 			
-			// aapt resource value: 0x7f0c0074
+			// aapt resource value: 0x7f0e0074
 			public const int center = 2131624052;
 			
-			// aapt resource value: 0x7f0c0075
+			// aapt resource value: 0x7f0e0075
 			public const int center_horizontal = 2131624053;
 			
-			// aapt resource value: 0x7f0c0076
+			// aapt resource value: 0x7f0e0076
 			public const int center_vertical = 2131624054;
 			
-			// aapt resource value: 0x7f0c009f
+			// aapt resource value: 0x7f0e009f
 			public const int checkbox = 2131624095;
 			
-			// aapt resource value: 0x7f0c017e
+			// aapt resource value: 0x7f0e017e
 			public const int chronometer = 2131624318;
 			
-			// aapt resource value: 0x7f0c007a
+			// aapt resource value: 0x7f0e007a
 			public const int clip_horizontal = 2131624058;
 			
-			// aapt resource value: 0x7f0c007b
+			// aapt resource value: 0x7f0e007b
 			public const int clip_vertical = 2131624059;
 			
-			// aapt resource value: 0x7f0c0057
+			// aapt resource value: 0x7f0e0057
 			public const int collapseActionView = 2131624023;
 			
-			// aapt resource value: 0x7f0c0125
+			// aapt resource value: 0x7f0e0125
 			public const int column = 2131624229;
 			
-			// aapt resource value: 0x7f0c00bb
+			// aapt resource value: 0x7f0e00bb
 			public const int container = 2131624123;
 			
-			// aapt resource value: 0x7f0c0147
+			// aapt resource value: 0x7f0e0147
 			public const int container_list = 2131624263;
 			
-			// aapt resource value: 0x7f0c0092
+			// aapt resource value: 0x7f0e0092
 			public const int contentPanel = 2131624082;
 			
-			// aapt resource value: 0x7f0c011e
+			// aapt resource value: 0x7f0e011e
 			public const int content_container = 2131624222;
 			
-			// aapt resource value: 0x7f0c0107
+			// aapt resource value: 0x7f0e0107
 			public const int content_fragment = 2131624199;
 			
-			// aapt resource value: 0x7f0c0106
+			// aapt resource value: 0x7f0e0106
 			public const int content_frame = 2131624198;
 			
-			// aapt resource value: 0x7f0c0111
+			// aapt resource value: 0x7f0e0111
 			public const int content_text = 2131624209;
 			
-			// aapt resource value: 0x7f0c00d7
+			// aapt resource value: 0x7f0e00d7
 			public const int control_bar = 2131624151;
 			
-			// aapt resource value: 0x7f0c012c
+			// aapt resource value: 0x7f0e012c
 			public const int controls_card = 2131624236;
 			
-			// aapt resource value: 0x7f0c012d
+			// aapt resource value: 0x7f0e012d
 			public const int controls_card_right_panel = 2131624237;
 			
-			// aapt resource value: 0x7f0c0128
+			// aapt resource value: 0x7f0e0128
 			public const int controls_container = 2131624232;
 			
-			// aapt resource value: 0x7f0c012f
+			// aapt resource value: 0x7f0e012f
 			public const int controls_dock = 2131624239;
 			
-			// aapt resource value: 0x7f0c00bc
+			// aapt resource value: 0x7f0e00bc
 			public const int coordinator = 2131624124;
 			
-			// aapt resource value: 0x7f0c012a
+			// aapt resource value: 0x7f0e012a
 			public const int current_time = 2131624234;
 			
-			// aapt resource value: 0x7f0c0099
+			// aapt resource value: 0x7f0e0099
 			public const int custom = 2131624089;
 			
-			// aapt resource value: 0x7f0c0098
+			// aapt resource value: 0x7f0e0098
 			public const int customPanel = 2131624088;
 			
-			// aapt resource value: 0x7f0c003b
+			// aapt resource value: 0x7f0e003b
 			public const int dark = 2131623995;
 			
-			// aapt resource value: 0x7f0c00a6
+			// aapt resource value: 0x7f0e00a6
 			public const int decor_content_parent = 2131624102;
 			
-			// aapt resource value: 0x7f0c008c
+			// aapt resource value: 0x7f0e008c
 			public const int default_activity_button = 2131624076;
 			
-			// aapt resource value: 0x7f0c0115
+			// aapt resource value: 0x7f0e0115
 			public const int description = 2131624213;
 			
-			// aapt resource value: 0x7f0c012e
+			// aapt resource value: 0x7f0e012e
 			public const int description_dock = 2131624238;
 			
-			// aapt resource value: 0x7f0c00be
+			// aapt resource value: 0x7f0e00be
 			public const int design_bottom_sheet = 2131624126;
 			
-			// aapt resource value: 0x7f0c00c5
+			// aapt resource value: 0x7f0e00c5
 			public const int design_menu_item_action_area = 2131624133;
 			
-			// aapt resource value: 0x7f0c00c4
+			// aapt resource value: 0x7f0e00c4
 			public const int design_menu_item_action_area_stub = 2131624132;
 			
-			// aapt resource value: 0x7f0c00c3
+			// aapt resource value: 0x7f0e00c3
 			public const int design_menu_item_text = 2131624131;
 			
-			// aapt resource value: 0x7f0c00c2
+			// aapt resource value: 0x7f0e00c2
 			public const int design_navigation_view = 2131624130;
 			
-			// aapt resource value: 0x7f0c00df
+			// aapt resource value: 0x7f0e00df
 			public const int details_background_view = 2131624159;
 			
-			// aapt resource value: 0x7f0c00e0
+			// aapt resource value: 0x7f0e00e0
 			public const int details_fragment_root = 2131624160;
 			
-			// aapt resource value: 0x7f0c00e2
+			// aapt resource value: 0x7f0e00e2
 			public const int details_frame = 2131624162;
 			
-			// aapt resource value: 0x7f0c00e3
+			// aapt resource value: 0x7f0e00e3
 			public const int details_overview = 2131624163;
 			
-			// aapt resource value: 0x7f0c00e7
+			// aapt resource value: 0x7f0e00e7
 			public const int details_overview_actions = 2131624167;
 			
-			// aapt resource value: 0x7f0c00ec
+			// aapt resource value: 0x7f0e00ec
 			public const int details_overview_actions_background = 2131624172;
 			
-			// aapt resource value: 0x7f0c00e6
+			// aapt resource value: 0x7f0e00e6
 			public const int details_overview_description = 2131624166;
 			
-			// aapt resource value: 0x7f0c00e4
+			// aapt resource value: 0x7f0e00e4
 			public const int details_overview_image = 2131624164;
 			
-			// aapt resource value: 0x7f0c00e5
+			// aapt resource value: 0x7f0e00e5
 			public const int details_overview_right_panel = 2131624165;
 			
-			// aapt resource value: 0x7f0c00eb
+			// aapt resource value: 0x7f0e00eb
 			public const int details_root = 2131624171;
 			
-			// aapt resource value: 0x7f0c00e1
+			// aapt resource value: 0x7f0e00e1
 			public const int details_rows_dock = 2131624161;
 			
-			// aapt resource value: 0x7f0c003f
+			// aapt resource value: 0x7f0e003f
 			public const int disableHome = 2131623999;
 			
-			// aapt resource value: 0x7f0c00dd
+			// aapt resource value: 0x7f0e00dd
 			public const int dummy = 2131624157;
 			
-			// aapt resource value: 0x7f0c00aa
+			// aapt resource value: 0x7f0e00aa
 			public const int edit_query = 2131624106;
 			
-			// aapt resource value: 0x7f0c00c8
+			// aapt resource value: 0x7f0e00c8
 			public const int eightsegment = 2131624136;
 			
-			// aapt resource value: 0x7f0c004e
+			// aapt resource value: 0x7f0e004e
 			public const int end = 2131624014;
 			
-			// aapt resource value: 0x7f0c0183
+			// aapt resource value: 0x7f0e0183
 			public const int end_padder = 2131624323;
 			
-			// aapt resource value: 0x7f0c006f
+			// aapt resource value: 0x7f0e006f
 			public const int enterAlways = 2131624047;
 			
-			// aapt resource value: 0x7f0c0070
+			// aapt resource value: 0x7f0e0070
 			public const int enterAlwaysCollapsed = 2131624048;
 			
-			// aapt resource value: 0x7f0c00e9
+			// aapt resource value: 0x7f0e00e9
 			public const int error_frame = 2131624169;
 			
-			// aapt resource value: 0x7f0c0071
+			// aapt resource value: 0x7f0e0071
 			public const int exitUntilCollapsed = 2131624049;
 			
-			// aapt resource value: 0x7f0c008a
+			// aapt resource value: 0x7f0e008a
 			public const int expand_activities_button = 2131624074;
 			
-			// aapt resource value: 0x7f0c009e
+			// aapt resource value: 0x7f0e009e
 			public const int expanded_menu = 2131624094;
 			
-			// aapt resource value: 0x7f0c0063
+			// aapt resource value: 0x7f0e0063
 			public const int extra = 2131624035;
 			
-			// aapt resource value: 0x7f0c0110
+			// aapt resource value: 0x7f0e0110
 			public const int extra_badge = 2131624208;
 			
-			// aapt resource value: 0x7f0c010d
+			// aapt resource value: 0x7f0e010d
 			public const int fade_out_edge = 2131624205;
 			
-			// aapt resource value: 0x7f0c007c
+			// aapt resource value: 0x7f0e007c
 			public const int fill = 2131624060;
 			
-			// aapt resource value: 0x7f0c007d
+			// aapt resource value: 0x7f0e007d
 			public const int fill_horizontal = 2131624061;
 			
-			// aapt resource value: 0x7f0c0077
+			// aapt resource value: 0x7f0e0077
 			public const int fill_vertical = 2131624055;
 			
-			// aapt resource value: 0x7f0c00ce
+			// aapt resource value: 0x7f0e00ce
 			public const int fingerprint_btnCancel = 2131624142;
 			
-			// aapt resource value: 0x7f0c00cf
+			// aapt resource value: 0x7f0e00cf
 			public const int fingerprint_btnFallback = 2131624143;
 			
-			// aapt resource value: 0x7f0c00cb
+			// aapt resource value: 0x7f0e00cb
 			public const int fingerprint_imgFingerprint = 2131624139;
 			
-			// aapt resource value: 0x7f0c00cc
+			// aapt resource value: 0x7f0e00cc
 			public const int fingerprint_txtHelp = 2131624140;
 			
-			// aapt resource value: 0x7f0c00cd
+			// aapt resource value: 0x7f0e00cd
 			public const int fingerprint_txtReason = 2131624141;
 			
-			// aapt resource value: 0x7f0c0080
+			// aapt resource value: 0x7f0e0080
 			public const int @fixed = 2131624064;
 			
-			// aapt resource value: 0x7f0c0122
+			// aapt resource value: 0x7f0e0122
 			public const int foreground_container = 2131624226;
 			
-			// aapt resource value: 0x7f0c0084
+			// aapt resource value: 0x7f0e0084
 			public const int forever = 2131624068;
 			
-			// aapt resource value: 0x7f0c00c9
+			// aapt resource value: 0x7f0e00c9
 			public const int fourteensegment = 2131624137;
 			
-			// aapt resource value: 0x7f0c001d
+			// aapt resource value: 0x7f0e001d
 			public const int ghost_view = 2131623965;
 			
-			// aapt resource value: 0x7f0c0155
+			// aapt resource value: 0x7f0e0155
 			public const int grid_frame = 2131624277;
 			
-			// aapt resource value: 0x7f0c00ef
+			// aapt resource value: 0x7f0e00ef
 			public const int guidance_breadcrumb = 2131624175;
 			
-			// aapt resource value: 0x7f0c00ed
+			// aapt resource value: 0x7f0e00ed
 			public const int guidance_container = 2131624173;
 			
-			// aapt resource value: 0x7f0c00f1
+			// aapt resource value: 0x7f0e00f1
 			public const int guidance_description = 2131624177;
 			
-			// aapt resource value: 0x7f0c00ee
+			// aapt resource value: 0x7f0e00ee
 			public const int guidance_icon = 2131624174;
 			
-			// aapt resource value: 0x7f0c00f0
+			// aapt resource value: 0x7f0e00f0
 			public const int guidance_title = 2131624176;
 			
-			// aapt resource value: 0x7f0c00fa
+			// aapt resource value: 0x7f0e00fa
 			public const int guidedactions_activator_item = 2131624186;
 			
-			// aapt resource value: 0x7f0c00f4
+			// aapt resource value: 0x7f0e00f4
 			public const int guidedactions_content = 2131624180;
 			
-			// aapt resource value: 0x7f0c0101
+			// aapt resource value: 0x7f0e0101
 			public const int guidedactions_content2 = 2131624193;
 			
-			// aapt resource value: 0x7f0c00fb
+			// aapt resource value: 0x7f0e00fb
 			public const int guidedactions_item_checkmark = 2131624187;
 			
-			// aapt resource value: 0x7f0c00fe
+			// aapt resource value: 0x7f0e00fe
 			public const int guidedactions_item_chevron = 2131624190;
 			
-			// aapt resource value: 0x7f0c00fc
+			// aapt resource value: 0x7f0e00fc
 			public const int guidedactions_item_content = 2131624188;
 			
-			// aapt resource value: 0x7f0c00fd
+			// aapt resource value: 0x7f0e00fd
 			public const int guidedactions_item_description = 2131624189;
 			
-			// aapt resource value: 0x7f0c00f8
+			// aapt resource value: 0x7f0e00f8
 			public const int guidedactions_item_icon = 2131624184;
 			
-			// aapt resource value: 0x7f0c00f9
+			// aapt resource value: 0x7f0e00f9
 			public const int guidedactions_item_title = 2131624185;
 			
-			// aapt resource value: 0x7f0c00f5
+			// aapt resource value: 0x7f0e00f5
 			public const int guidedactions_list = 2131624181;
 			
-			// aapt resource value: 0x7f0c0102
+			// aapt resource value: 0x7f0e0102
 			public const int guidedactions_list2 = 2131624194;
 			
-			// aapt resource value: 0x7f0c00f3
+			// aapt resource value: 0x7f0e00f3
 			public const int guidedactions_list_background = 2131624179;
 			
-			// aapt resource value: 0x7f0c0100
+			// aapt resource value: 0x7f0e0100
 			public const int guidedactions_list_background2 = 2131624192;
 			
-			// aapt resource value: 0x7f0c00f2
+			// aapt resource value: 0x7f0e00f2
 			public const int guidedactions_root = 2131624178;
 			
-			// aapt resource value: 0x7f0c00ff
+			// aapt resource value: 0x7f0e00ff
 			public const int guidedactions_root2 = 2131624191;
 			
-			// aapt resource value: 0x7f0c00f7
+			// aapt resource value: 0x7f0e00f7
 			public const int guidedactions_sub_list = 2131624183;
 			
-			// aapt resource value: 0x7f0c00f6
+			// aapt resource value: 0x7f0e00f6
 			public const int guidedactions_sub_list_background = 2131624182;
 			
-			// aapt resource value: 0x7f0c0103
+			// aapt resource value: 0x7f0e0103
 			public const int guidedstep_background = 2131624195;
 			
-			// aapt resource value: 0x7f0c0105
+			// aapt resource value: 0x7f0e0105
 			public const int guidedstep_background_view_root = 2131624197;
 			
-			// aapt resource value: 0x7f0c0104
+			// aapt resource value: 0x7f0e0104
 			public const int guidedstep_root = 2131624196;
 			
-			// aapt resource value: 0x7f0c0005
+			// aapt resource value: 0x7f0e0005
 			public const int home = 2131623941;
 			
-			// aapt resource value: 0x7f0c0040
+			// aapt resource value: 0x7f0e0040
 			public const int homeAsUp = 2131624000;
 			
-			// aapt resource value: 0x7f0c0114
+			// aapt resource value: 0x7f0e0114
 			public const int hovercard_panel = 2131624212;
 			
-			// aapt resource value: 0x7f0c0030
+			// aapt resource value: 0x7f0e0030
 			public const int hybrid = 2131623984;
 			
-			// aapt resource value: 0x7f0c008e
+			// aapt resource value: 0x7f0e008e
 			public const int icon = 2131624078;
 			
-			// aapt resource value: 0x7f0c0182
+			// aapt resource value: 0x7f0e0182
 			public const int icon_group = 2131624322;
 			
-			// aapt resource value: 0x7f0c0037
+			// aapt resource value: 0x7f0e0037
 			public const int icon_only = 2131623991;
 			
-			// aapt resource value: 0x7f0c0058
+			// aapt resource value: 0x7f0e0058
 			public const int ifRoom = 2131624024;
 			
-			// aapt resource value: 0x7f0c008b
+			// aapt resource value: 0x7f0e008b
 			public const int image = 2131624075;
 			
-			// aapt resource value: 0x7f0c0064
+			// aapt resource value: 0x7f0e0064
 			public const int info = 2131624036;
 			
-			// aapt resource value: 0x7f0c005d
+			// aapt resource value: 0x7f0e005d
 			public const int infoOver = 2131624029;
 			
-			// aapt resource value: 0x7f0c005e
+			// aapt resource value: 0x7f0e005e
 			public const int infoUnder = 2131624030;
 			
-			// aapt resource value: 0x7f0c005f
+			// aapt resource value: 0x7f0e005f
 			public const int infoUnderWithExtra = 2131624031;
 			
-			// aapt resource value: 0x7f0c010f
+			// aapt resource value: 0x7f0e010f
 			public const int info_field = 2131624207;
 			
-			// aapt resource value: 0x7f0c0116
+			// aapt resource value: 0x7f0e0116
 			public const int initial = 2131624214;
 			
-			// aapt resource value: 0x7f0c0085
+			// aapt resource value: 0x7f0e0085
 			public const int italic = 2131624069;
 			
-			// aapt resource value: 0x7f0c0000
+			// aapt resource value: 0x7f0e0000
 			public const int item_touch_helper_previous_elevation = 2131623936;
 			
-			// aapt resource value: 0x7f0c00d9
+			// aapt resource value: 0x7f0e00d9
 			public const int label = 2131624153;
 			
-			// aapt resource value: 0x7f0c00ba
+			// aapt resource value: 0x7f0e00ba
 			public const int largeLabel = 2131624122;
 			
-			// aapt resource value: 0x7f0c00d0
+			// aapt resource value: 0x7f0e00d0
 			public const int lb_action_button = 2131624144;
 			
-			// aapt resource value: 0x7f0c000a
+			// aapt resource value: 0x7f0e000a
 			public const int lb_control_closed_captioning = 2131623946;
 			
-			// aapt resource value: 0x7f0c000b
+			// aapt resource value: 0x7f0e000b
 			public const int lb_control_fast_forward = 2131623947;
 			
-			// aapt resource value: 0x7f0c000c
+			// aapt resource value: 0x7f0e000c
 			public const int lb_control_fast_rewind = 2131623948;
 			
-			// aapt resource value: 0x7f0c000d
+			// aapt resource value: 0x7f0e000d
 			public const int lb_control_high_quality = 2131623949;
 			
-			// aapt resource value: 0x7f0c000e
+			// aapt resource value: 0x7f0e000e
 			public const int lb_control_more_actions = 2131623950;
 			
-			// aapt resource value: 0x7f0c000f
+			// aapt resource value: 0x7f0e000f
 			public const int lb_control_picture_in_picture = 2131623951;
 			
-			// aapt resource value: 0x7f0c0010
+			// aapt resource value: 0x7f0e0010
 			public const int lb_control_play_pause = 2131623952;
 			
-			// aapt resource value: 0x7f0c0011
+			// aapt resource value: 0x7f0e0011
 			public const int lb_control_repeat = 2131623953;
 			
-			// aapt resource value: 0x7f0c0012
+			// aapt resource value: 0x7f0e0012
 			public const int lb_control_shuffle = 2131623954;
 			
-			// aapt resource value: 0x7f0c0013
+			// aapt resource value: 0x7f0e0013
 			public const int lb_control_skip_next = 2131623955;
 			
-			// aapt resource value: 0x7f0c0014
+			// aapt resource value: 0x7f0e0014
 			public const int lb_control_skip_previous = 2131623956;
 			
-			// aapt resource value: 0x7f0c0015
+			// aapt resource value: 0x7f0e0015
 			public const int lb_control_thumbs_down = 2131623957;
 			
-			// aapt resource value: 0x7f0c0016
+			// aapt resource value: 0x7f0e0016
 			public const int lb_control_thumbs_up = 2131623958;
 			
-			// aapt resource value: 0x7f0c00dc
+			// aapt resource value: 0x7f0e00dc
 			public const int lb_details_description_body = 2131624156;
 			
-			// aapt resource value: 0x7f0c00db
+			// aapt resource value: 0x7f0e00db
 			public const int lb_details_description_subtitle = 2131624155;
 			
-			// aapt resource value: 0x7f0c00da
+			// aapt resource value: 0x7f0e00da
 			public const int lb_details_description_title = 2131624154;
 			
-			// aapt resource value: 0x7f0c0017
+			// aapt resource value: 0x7f0e0017
 			public const int lb_focus_animator = 2131623959;
 			
-			// aapt resource value: 0x7f0c0018
+			// aapt resource value: 0x7f0e0018
 			public const int lb_guidedstep_background = 2131623960;
 			
-			// aapt resource value: 0x7f0c0019
+			// aapt resource value: 0x7f0e0019
 			public const int lb_parallax_source = 2131623961;
 			
-			// aapt resource value: 0x7f0c014d
+			// aapt resource value: 0x7f0e014d
 			public const int lb_results_frame = 2131624269;
 			
-			// aapt resource value: 0x7f0c013b
+			// aapt resource value: 0x7f0e013b
 			public const int lb_row_container_header_dock = 2131624251;
 			
-			// aapt resource value: 0x7f0c014e
+			// aapt resource value: 0x7f0e014e
 			public const int lb_search_bar = 2131624270;
 			
-			// aapt resource value: 0x7f0c014a
+			// aapt resource value: 0x7f0e014a
 			public const int lb_search_bar_badge = 2131624266;
 			
-			// aapt resource value: 0x7f0c0149
+			// aapt resource value: 0x7f0e0149
 			public const int lb_search_bar_items = 2131624265;
 			
-			// aapt resource value: 0x7f0c0148
+			// aapt resource value: 0x7f0e0148
 			public const int lb_search_bar_speech_orb = 2131624264;
 			
-			// aapt resource value: 0x7f0c014c
+			// aapt resource value: 0x7f0e014c
 			public const int lb_search_frame = 2131624268;
 			
-			// aapt resource value: 0x7f0c014b
+			// aapt resource value: 0x7f0e014b
 			public const int lb_search_text_editor = 2131624267;
 			
-			// aapt resource value: 0x7f0c0151
+			// aapt resource value: 0x7f0e0151
 			public const int lb_shadow_focused = 2131624273;
 			
-			// aapt resource value: 0x7f0c001a
+			// aapt resource value: 0x7f0e001a
 			public const int lb_shadow_impl = 2131623962;
 			
-			// aapt resource value: 0x7f0c0150
+			// aapt resource value: 0x7f0e0150
 			public const int lb_shadow_normal = 2131624272;
 			
-			// aapt resource value: 0x7f0c001b
+			// aapt resource value: 0x7f0e001b
 			public const int lb_slide_transition_value = 2131623963;
 			
-			// aapt resource value: 0x7f0c006c
+			// aapt resource value: 0x7f0e006c
 			public const int left = 2131624044;
 			
-			// aapt resource value: 0x7f0c003c
+			// aapt resource value: 0x7f0e003c
 			public const int light = 2131623996;
 			
-			// aapt resource value: 0x7f0c002a
+			// aapt resource value: 0x7f0e002a
 			public const int line1 = 2131623978;
 			
-			// aapt resource value: 0x7f0c002b
+			// aapt resource value: 0x7f0e002b
 			public const int line3 = 2131623979;
 			
-			// aapt resource value: 0x7f0c003d
+			// aapt resource value: 0x7f0e003d
 			public const int listMode = 2131623997;
 			
-			// aapt resource value: 0x7f0c008d
+			// aapt resource value: 0x7f0e008d
 			public const int list_item = 2131624077;
 			
-			// aapt resource value: 0x7f0c0123
+			// aapt resource value: 0x7f0e0123
 			public const int logo = 2131624227;
 			
-			// aapt resource value: 0x7f0c0065
+			// aapt resource value: 0x7f0e0065
 			public const int main = 2131624037;
 			
-			// aapt resource value: 0x7f0c0060
+			// aapt resource value: 0x7f0e0060
 			public const int mainOnly = 2131624032;
 			
-			// aapt resource value: 0x7f0c011c
+			// aapt resource value: 0x7f0e011c
 			public const int main_icon = 2131624220;
 			
-			// aapt resource value: 0x7f0c010e
+			// aapt resource value: 0x7f0e010e
 			public const int main_image = 2131624206;
 			
-			// aapt resource value: 0x7f0c0187
+			// aapt resource value: 0x7f0e0187
 			public const int masked = 2131624327;
 			
-			// aapt resource value: 0x7f0c006b
+			// aapt resource value: 0x7f0e006b
 			public const int maxLines = 2131624043;
 			
-			// aapt resource value: 0x7f0c0145
+			// aapt resource value: 0x7f0e0145
 			public const int mediaItemActionsContainer = 2131624261;
 			
-			// aapt resource value: 0x7f0c0141
+			// aapt resource value: 0x7f0e0141
 			public const int mediaItemDetails = 2131624257;
 			
-			// aapt resource value: 0x7f0c0144
+			// aapt resource value: 0x7f0e0144
 			public const int mediaItemDuration = 2131624260;
 			
-			// aapt resource value: 0x7f0c0143
+			// aapt resource value: 0x7f0e0143
 			public const int mediaItemName = 2131624259;
 			
-			// aapt resource value: 0x7f0c0142
+			// aapt resource value: 0x7f0e0142
 			public const int mediaItemNumberViewFlipper = 2131624258;
 			
-			// aapt resource value: 0x7f0c0140
+			// aapt resource value: 0x7f0e0140
 			public const int mediaItemRow = 2131624256;
 			
-			// aapt resource value: 0x7f0c0119
+			// aapt resource value: 0x7f0e0119
 			public const int mediaListHeader = 2131624217;
 			
-			// aapt resource value: 0x7f0c013f
+			// aapt resource value: 0x7f0e013f
 			public const int mediaRowSelector = 2131624255;
 			
-			// aapt resource value: 0x7f0c013d
+			// aapt resource value: 0x7f0e013d
 			public const int mediaRowSeparator = 2131624253;
 			
-			// aapt resource value: 0x7f0c0178
+			// aapt resource value: 0x7f0e0178
 			public const int media_actions = 2131624312;
 			
-			// aapt resource value: 0x7f0c00ea
+			// aapt resource value: 0x7f0e00ea
 			public const int message = 2131624170;
 			
-			// aapt resource value: 0x7f0c004f
+			// aapt resource value: 0x7f0e004f
 			public const int middle = 2131624015;
 			
-			// aapt resource value: 0x7f0c007f
+			// aapt resource value: 0x7f0e007f
 			public const int mini = 2131624063;
 			
-			// aapt resource value: 0x7f0c0129
+			// aapt resource value: 0x7f0e0129
 			public const int more_actions_dock = 2131624233;
 			
-			// aapt resource value: 0x7f0c0164
+			// aapt resource value: 0x7f0e0164
 			public const int mr_art = 2131624292;
 			
-			// aapt resource value: 0x7f0c0159
+			// aapt resource value: 0x7f0e0159
 			public const int mr_chooser_list = 2131624281;
 			
-			// aapt resource value: 0x7f0c015c
+			// aapt resource value: 0x7f0e015c
 			public const int mr_chooser_route_desc = 2131624284;
 			
-			// aapt resource value: 0x7f0c015a
+			// aapt resource value: 0x7f0e015a
 			public const int mr_chooser_route_icon = 2131624282;
 			
-			// aapt resource value: 0x7f0c015b
+			// aapt resource value: 0x7f0e015b
 			public const int mr_chooser_route_name = 2131624283;
 			
-			// aapt resource value: 0x7f0c0158
+			// aapt resource value: 0x7f0e0158
 			public const int mr_chooser_title = 2131624280;
 			
-			// aapt resource value: 0x7f0c0161
+			// aapt resource value: 0x7f0e0161
 			public const int mr_close = 2131624289;
 			
-			// aapt resource value: 0x7f0c0167
+			// aapt resource value: 0x7f0e0167
 			public const int mr_control_divider = 2131624295;
 			
-			// aapt resource value: 0x7f0c016d
+			// aapt resource value: 0x7f0e016d
 			public const int mr_control_playback_ctrl = 2131624301;
 			
-			// aapt resource value: 0x7f0c0170
+			// aapt resource value: 0x7f0e0170
 			public const int mr_control_subtitle = 2131624304;
 			
-			// aapt resource value: 0x7f0c016f
+			// aapt resource value: 0x7f0e016f
 			public const int mr_control_title = 2131624303;
 			
-			// aapt resource value: 0x7f0c016e
+			// aapt resource value: 0x7f0e016e
 			public const int mr_control_title_container = 2131624302;
 			
-			// aapt resource value: 0x7f0c0162
+			// aapt resource value: 0x7f0e0162
 			public const int mr_custom_control = 2131624290;
 			
-			// aapt resource value: 0x7f0c0163
+			// aapt resource value: 0x7f0e0163
 			public const int mr_default_control = 2131624291;
 			
-			// aapt resource value: 0x7f0c015e
+			// aapt resource value: 0x7f0e015e
 			public const int mr_dialog_area = 2131624286;
 			
-			// aapt resource value: 0x7f0c015d
+			// aapt resource value: 0x7f0e015d
 			public const int mr_expandable_area = 2131624285;
 			
-			// aapt resource value: 0x7f0c0171
+			// aapt resource value: 0x7f0e0171
 			public const int mr_group_expand_collapse = 2131624305;
 			
-			// aapt resource value: 0x7f0c0165
+			// aapt resource value: 0x7f0e0165
 			public const int mr_media_main_control = 2131624293;
 			
-			// aapt resource value: 0x7f0c0160
+			// aapt resource value: 0x7f0e0160
 			public const int mr_name = 2131624288;
 			
-			// aapt resource value: 0x7f0c0166
+			// aapt resource value: 0x7f0e0166
 			public const int mr_playback_control = 2131624294;
 			
-			// aapt resource value: 0x7f0c015f
+			// aapt resource value: 0x7f0e015f
 			public const int mr_title_bar = 2131624287;
 			
-			// aapt resource value: 0x7f0c0168
+			// aapt resource value: 0x7f0e0168
 			public const int mr_volume_control = 2131624296;
 			
-			// aapt resource value: 0x7f0c0169
+			// aapt resource value: 0x7f0e0169
 			public const int mr_volume_group_list = 2131624297;
 			
-			// aapt resource value: 0x7f0c016b
+			// aapt resource value: 0x7f0e016b
 			public const int mr_volume_item_icon = 2131624299;
 			
-			// aapt resource value: 0x7f0c016c
+			// aapt resource value: 0x7f0e016c
 			public const int mr_volume_slider = 2131624300;
 			
-			// aapt resource value: 0x7f0c0046
+			// aapt resource value: 0x7f0e0046
 			public const int multiply = 2131624006;
 			
-			// aapt resource value: 0x7f0c00c1
+			// aapt resource value: 0x7f0e00c1
 			public const int navigation_header_container = 2131624129;
 			
-			// aapt resource value: 0x7f0c011f
+			// aapt resource value: 0x7f0e011f
 			public const int navigator_container = 2131624223;
 			
-			// aapt resource value: 0x7f0c0059
+			// aapt resource value: 0x7f0e0059
 			public const int never = 2131624025;
 			
-			// aapt resource value: 0x7f0c0031
+			// aapt resource value: 0x7f0e0031
 			public const int none = 2131623985;
 			
-			// aapt resource value: 0x7f0c0032
+			// aapt resource value: 0x7f0e0032
 			public const int normal = 2131623986;
 			
-			// aapt resource value: 0x7f0c0180
+			// aapt resource value: 0x7f0e0180
 			public const int notification_background = 2131624320;
 			
-			// aapt resource value: 0x7f0c017b
+			// aapt resource value: 0x7f0e017b
 			public const int notification_main_column = 2131624315;
 			
-			// aapt resource value: 0x7f0c017a
+			// aapt resource value: 0x7f0e017a
 			public const int notification_main_column_container = 2131624314;
 			
-			// aapt resource value: 0x7f0c011a
+			// aapt resource value: 0x7f0e011a
 			public const int onboarding_fragment_root = 2131624218;
 			
-			// aapt resource value: 0x7f0c011d
+			// aapt resource value: 0x7f0e011d
 			public const int page_container = 2131624221;
 			
-			// aapt resource value: 0x7f0c0120
+			// aapt resource value: 0x7f0e0120
 			public const int page_indicator = 2131624224;
 			
-			// aapt resource value: 0x7f0c0078
+			// aapt resource value: 0x7f0e0078
 			public const int parallax = 2131624056;
 			
-			// aapt resource value: 0x7f0c0091
+			// aapt resource value: 0x7f0e0091
 			public const int parentPanel = 2131624081;
 			
-			// aapt resource value: 0x7f0c001e
+			// aapt resource value: 0x7f0e001e
 			public const int parent_matrix = 2131623966;
 			
-			// aapt resource value: 0x7f0c0117
+			// aapt resource value: 0x7f0e0117
 			public const int paused = 2131624215;
 			
-			// aapt resource value: 0x7f0c0124
+			// aapt resource value: 0x7f0e0124
 			public const int picker = 2131624228;
 			
-			// aapt resource value: 0x7f0c0079
+			// aapt resource value: 0x7f0e0079
 			public const int pin = 2131624057;
 			
-			// aapt resource value: 0x7f0c0134
+			// aapt resource value: 0x7f0e0134
 			public const int playback_controls_dock = 2131624244;
 			
-			// aapt resource value: 0x7f0c0133
+			// aapt resource value: 0x7f0e0133
 			public const int playback_fragment_background = 2131624243;
 			
-			// aapt resource value: 0x7f0c0132
+			// aapt resource value: 0x7f0e0132
 			public const int playback_fragment_root = 2131624242;
 			
-			// aapt resource value: 0x7f0c0127
+			// aapt resource value: 0x7f0e0127
 			public const int playback_progress = 2131624231;
 			
-			// aapt resource value: 0x7f0c0118
+			// aapt resource value: 0x7f0e0118
 			public const int playing = 2131624216;
 			
-			// aapt resource value: 0x7f0c0006
+			// aapt resource value: 0x7f0e0006
 			public const int progress_circular = 2131623942;
 			
-			// aapt resource value: 0x7f0c0007
+			// aapt resource value: 0x7f0e0007
 			public const int progress_horizontal = 2131623943;
 			
-			// aapt resource value: 0x7f0c00a1
+			// aapt resource value: 0x7f0e00a1
 			public const int radio = 2131624097;
 			
-			// aapt resource value: 0x7f0c006d
+			// aapt resource value: 0x7f0e006d
 			public const int right = 2131624045;
 			
-			// aapt resource value: 0x7f0c017f
+			// aapt resource value: 0x7f0e017f
 			public const int right_icon = 2131624319;
 			
-			// aapt resource value: 0x7f0c017c
+			// aapt resource value: 0x7f0e017c
 			public const int right_side = 2131624316;
 			
-			// aapt resource value: 0x7f0c00b7
+			// aapt resource value: 0x7f0e00b7
 			public const int rootLayout = 2131624119;
 			
-			// aapt resource value: 0x7f0c0113
+			// aapt resource value: 0x7f0e0113
 			public const int row_content = 2131624211;
 			
-			// aapt resource value: 0x7f0c00e8
+			// aapt resource value: 0x7f0e00e8
 			public const int row_header = 2131624168;
 			
-			// aapt resource value: 0x7f0c013c
+			// aapt resource value: 0x7f0e013c
 			public const int row_header_description = 2131624252;
 			
-			// aapt resource value: 0x7f0c0033
+			// aapt resource value: 0x7f0e0033
 			public const int satellite = 2131623987;
 			
-			// aapt resource value: 0x7f0c001f
+			// aapt resource value: 0x7f0e001f
 			public const int save_image_matrix = 2131623967;
 			
-			// aapt resource value: 0x7f0c0020
+			// aapt resource value: 0x7f0e0020
 			public const int save_non_transition_alpha = 2131623968;
 			
-			// aapt resource value: 0x7f0c0021
+			// aapt resource value: 0x7f0e0021
 			public const int save_scale_type = 2131623969;
 			
-			// aapt resource value: 0x7f0c00d4
+			// aapt resource value: 0x7f0e00d4
 			public const int scale_frame = 2131624148;
 			
-			// aapt resource value: 0x7f0c0047
+			// aapt resource value: 0x7f0e0047
 			public const int screen = 2131624007;
 			
-			// aapt resource value: 0x7f0c0072
+			// aapt resource value: 0x7f0e0072
 			public const int scroll = 2131624050;
 			
-			// aapt resource value: 0x7f0c0097
+			// aapt resource value: 0x7f0e0097
 			public const int scrollIndicatorDown = 2131624087;
 			
-			// aapt resource value: 0x7f0c0093
+			// aapt resource value: 0x7f0e0093
 			public const int scrollIndicatorUp = 2131624083;
 			
-			// aapt resource value: 0x7f0c0094
+			// aapt resource value: 0x7f0e0094
 			public const int scrollView = 2131624084;
 			
-			// aapt resource value: 0x7f0c0081
+			// aapt resource value: 0x7f0e0081
 			public const int scrollable = 2131624065;
 			
-			// aapt resource value: 0x7f0c00ac
+			// aapt resource value: 0x7f0e00ac
 			public const int search_badge = 2131624108;
 			
-			// aapt resource value: 0x7f0c00ab
+			// aapt resource value: 0x7f0e00ab
 			public const int search_bar = 2131624107;
 			
-			// aapt resource value: 0x7f0c00ad
+			// aapt resource value: 0x7f0e00ad
 			public const int search_button = 2131624109;
 			
-			// aapt resource value: 0x7f0c00b2
+			// aapt resource value: 0x7f0e00b2
 			public const int search_close_btn = 2131624114;
 			
-			// aapt resource value: 0x7f0c00ae
+			// aapt resource value: 0x7f0e00ae
 			public const int search_edit_frame = 2131624110;
 			
-			// aapt resource value: 0x7f0c00b4
+			// aapt resource value: 0x7f0e00b4
 			public const int search_go_btn = 2131624116;
 			
-			// aapt resource value: 0x7f0c00af
+			// aapt resource value: 0x7f0e00af
 			public const int search_mag_icon = 2131624111;
 			
-			// aapt resource value: 0x7f0c014f
+			// aapt resource value: 0x7f0e014f
 			public const int search_orb = 2131624271;
 			
-			// aapt resource value: 0x7f0c00b0
+			// aapt resource value: 0x7f0e00b0
 			public const int search_plate = 2131624112;
 			
-			// aapt resource value: 0x7f0c00b1
+			// aapt resource value: 0x7f0e00b1
 			public const int search_src_text = 2131624113;
 			
-			// aapt resource value: 0x7f0c00b5
+			// aapt resource value: 0x7f0e00b5
 			public const int search_voice_btn = 2131624117;
 			
-			// aapt resource value: 0x7f0c0130
+			// aapt resource value: 0x7f0e0130
 			public const int secondary_controls_dock = 2131624240;
 			
-			// aapt resource value: 0x7f0c00b6
+			// aapt resource value: 0x7f0e00b6
 			public const int select_dialog_listview = 2131624118;
 			
-			// aapt resource value: 0x7f0c0062
+			// aapt resource value: 0x7f0e0062
 			public const int selected = 2131624034;
 			
-			// aapt resource value: 0x7f0c013a
+			// aapt resource value: 0x7f0e013a
 			public const int separate_time = 2131624250;
 			
-			// aapt resource value: 0x7f0c0126
+			// aapt resource value: 0x7f0e0126
 			public const int separator = 2131624230;
 			
-			// aapt resource value: 0x7f0c00c7
+			// aapt resource value: 0x7f0e00c7
 			public const int sevensegment = 2131624135;
 			
-			// aapt resource value: 0x7f0c00a0
+			// aapt resource value: 0x7f0e00a0
 			public const int shortcut = 2131624096;
 			
-			// aapt resource value: 0x7f0c0041
+			// aapt resource value: 0x7f0e0041
 			public const int showCustom = 2131624001;
 			
-			// aapt resource value: 0x7f0c0042
+			// aapt resource value: 0x7f0e0042
 			public const int showHome = 2131624002;
 			
-			// aapt resource value: 0x7f0c0043
+			// aapt resource value: 0x7f0e0043
 			public const int showTitle = 2131624003;
 			
-			// aapt resource value: 0x7f0c00ca
+			// aapt resource value: 0x7f0e00ca
 			public const int sixteensegment = 2131624138;
 			
-			// aapt resource value: 0x7f0c0184
+			// aapt resource value: 0x7f0e0184
 			public const int sliding_tabs = 2131624324;
 			
-			// aapt resource value: 0x7f0c00b9
+			// aapt resource value: 0x7f0e00b9
 			public const int smallLabel = 2131624121;
 			
-			// aapt resource value: 0x7f0c00c0
+			// aapt resource value: 0x7f0e00c0
 			public const int snackbar_action = 2131624128;
 			
-			// aapt resource value: 0x7f0c00bf
+			// aapt resource value: 0x7f0e00bf
 			public const int snackbar_text = 2131624127;
 			
-			// aapt resource value: 0x7f0c0073
+			// aapt resource value: 0x7f0e0073
 			public const int snap = 2131624051;
 			
-			// aapt resource value: 0x7f0c0090
+			// aapt resource value: 0x7f0e0090
 			public const int spacer = 2131624080;
 			
-			// aapt resource value: 0x7f0c0008
+			// aapt resource value: 0x7f0e0008
 			public const int split_action_bar = 2131623944;
 			
-			// aapt resource value: 0x7f0c0048
+			// aapt resource value: 0x7f0e0048
 			public const int src_atop = 2131624008;
 			
-			// aapt resource value: 0x7f0c0049
+			// aapt resource value: 0x7f0e0049
 			public const int src_in = 2131624009;
 			
-			// aapt resource value: 0x7f0c004a
+			// aapt resource value: 0x7f0e004a
 			public const int src_over = 2131624010;
 			
-			// aapt resource value: 0x7f0c0038
+			// aapt resource value: 0x7f0e0038
 			public const int standard = 2131623992;
 			
-			// aapt resource value: 0x7f0c006e
+			// aapt resource value: 0x7f0e006e
 			public const int start = 2131624046;
 			
-			// aapt resource value: 0x7f0c0177
+			// aapt resource value: 0x7f0e0177
 			public const int status_bar_latest_event_content = 2131624311;
 			
-			// aapt resource value: 0x7f0c00a2
+			// aapt resource value: 0x7f0e00a2
 			public const int submenuarrow = 2131624098;
 			
-			// aapt resource value: 0x7f0c00b3
+			// aapt resource value: 0x7f0e00b3
 			public const int submit_area = 2131624115;
 			
-			// aapt resource value: 0x7f0c003e
+			// aapt resource value: 0x7f0e003e
 			public const int tabMode = 2131623998;
 			
-			// aapt resource value: 0x7f0c002c
+			// aapt resource value: 0x7f0e002c
 			public const int tag_transition_group = 2131623980;
 			
-			// aapt resource value: 0x7f0c0034
+			// aapt resource value: 0x7f0e0034
 			public const int terrain = 2131623988;
 			
-			// aapt resource value: 0x7f0c002d
+			// aapt resource value: 0x7f0e002d
 			public const int text = 2131623981;
 			
-			// aapt resource value: 0x7f0c002e
+			// aapt resource value: 0x7f0e002e
 			public const int text2 = 2131623982;
 			
-			// aapt resource value: 0x7f0c0096
+			// aapt resource value: 0x7f0e0096
 			public const int textSpacerNoButtons = 2131624086;
 			
-			// aapt resource value: 0x7f0c0095
+			// aapt resource value: 0x7f0e0095
 			public const int textSpacerNoTitle = 2131624085;
 			
-			// aapt resource value: 0x7f0c00c6
+			// aapt resource value: 0x7f0e00c6
 			public const int text_input_password_toggle = 2131624134;
 			
-			// aapt resource value: 0x7f0c0027
+			// aapt resource value: 0x7f0e0027
 			public const int textinput_counter = 2131623975;
 			
-			// aapt resource value: 0x7f0c0028
+			// aapt resource value: 0x7f0e0028
 			public const int textinput_error = 2131623976;
 			
-			// aapt resource value: 0x7f0c0138
+			// aapt resource value: 0x7f0e0138
 			public const int thumbs_row = 2131624248;
 			
-			// aapt resource value: 0x7f0c017d
+			// aapt resource value: 0x7f0e017d
 			public const int time = 2131624317;
 			
-			// aapt resource value: 0x7f0c002f
+			// aapt resource value: 0x7f0e002f
 			public const int title = 2131623983;
 			
-			// aapt resource value: 0x7f0c009d
+			// aapt resource value: 0x7f0e009d
 			public const int titleDividerNoCustom = 2131624093;
 			
-			// aapt resource value: 0x7f0c0152
+			// aapt resource value: 0x7f0e0152
 			public const int title_badge = 2131624274;
 			
-			// aapt resource value: 0x7f0c0153
+			// aapt resource value: 0x7f0e0153
 			public const int title_orb = 2131624275;
 			
-			// aapt resource value: 0x7f0c009b
+			// aapt resource value: 0x7f0e009b
 			public const int title_template = 2131624091;
 			
-			// aapt resource value: 0x7f0c0112
+			// aapt resource value: 0x7f0e0112
 			public const int title_text = 2131624210;
 			
-			// aapt resource value: 0x7f0c0185
+			// aapt resource value: 0x7f0e0185
 			public const int toolbar = 2131624325;
 			
-			// aapt resource value: 0x7f0c005c
+			// aapt resource value: 0x7f0e005c
 			public const int top = 2131624028;
 			
-			// aapt resource value: 0x7f0c009a
+			// aapt resource value: 0x7f0e009a
 			public const int topPanel = 2131624090;
 			
-			// aapt resource value: 0x7f0c012b
+			// aapt resource value: 0x7f0e012b
 			public const int total_time = 2131624235;
 			
-			// aapt resource value: 0x7f0c00bd
+			// aapt resource value: 0x7f0e00bd
 			public const int touch_outside = 2131624125;
 			
-			// aapt resource value: 0x7f0c001c
+			// aapt resource value: 0x7f0e001c
 			public const int transitionPosition = 2131623964;
 			
-			// aapt resource value: 0x7f0c0022
+			// aapt resource value: 0x7f0e0022
 			public const int transition_current_scene = 2131623970;
 			
-			// aapt resource value: 0x7f0c0023
+			// aapt resource value: 0x7f0e0023
 			public const int transition_layout_save = 2131623971;
 			
-			// aapt resource value: 0x7f0c0024
+			// aapt resource value: 0x7f0e0024
 			public const int transition_position = 2131623972;
 			
-			// aapt resource value: 0x7f0c0025
+			// aapt resource value: 0x7f0e0025
 			public const int transition_scene_layoutid_cache = 2131623973;
 			
-			// aapt resource value: 0x7f0c0026
+			// aapt resource value: 0x7f0e0026
 			public const int transition_transform = 2131623974;
 			
-			// aapt resource value: 0x7f0c0139
+			// aapt resource value: 0x7f0e0139
 			public const int transport_row = 2131624249;
 			
-			// aapt resource value: 0x7f0c004b
+			// aapt resource value: 0x7f0e004b
 			public const int uniform = 2131624011;
 			
-			// aapt resource value: 0x7f0c0009
+			// aapt resource value: 0x7f0e0009
 			public const int up = 2131623945;
 			
-			// aapt resource value: 0x7f0c0044
+			// aapt resource value: 0x7f0e0044
 			public const int useLogo = 2131624004;
 			
-			// aapt resource value: 0x7f0c0157
+			// aapt resource value: 0x7f0e0157
 			public const int video_surface = 2131624279;
 			
-			// aapt resource value: 0x7f0c00de
+			// aapt resource value: 0x7f0e00de
 			public const int video_surface_container = 2131624158;
 			
-			// aapt resource value: 0x7f0c0029
+			// aapt resource value: 0x7f0e0029
 			public const int view_offset_helper = 2131623977;
 			
-			// aapt resource value: 0x7f0c0186
+			// aapt resource value: 0x7f0e0186
 			public const int visible = 2131624326;
 			
-			// aapt resource value: 0x7f0c016a
+			// aapt resource value: 0x7f0e016a
 			public const int volume_item_container = 2131624298;
 			
-			// aapt resource value: 0x7f0c0039
+			// aapt resource value: 0x7f0e0039
 			public const int wide = 2131623993;
 			
-			// aapt resource value: 0x7f0c005a
+			// aapt resource value: 0x7f0e005a
 			public const int withText = 2131624026;
 			
-			// aapt resource value: 0x7f0c004c
+			// aapt resource value: 0x7f0e004c
 			public const int wrap_content = 2131624012;
 
 			static Id()
@@ -1357,10 +1357,10 @@ namespace MemberMobileApp.Droid {
 		
 		public class Interpolator {
 			
-			// aapt resource value: 0x7f050000
+			// aapt resource value: 0x7f070000
 			public const int mr_fast_out_slow_in = 2131165184;
 			
-			// aapt resource value: 0x7f050001
+			// aapt resource value: 0x7f070001
 			public const int mr_linear_out_slow_in = 2131165185;
 
 			static Interpolator()
@@ -1789,16 +1789,16 @@ namespace MemberMobileApp.Droid {
 		
 		public class Raw {
 			
-			// aapt resource value: 0x7f060000
+			// aapt resource value: 0x7f090000
 			public const int lb_voice_failure = 2131296256;
 			
-			// aapt resource value: 0x7f060001
+			// aapt resource value: 0x7f090001
 			public const int lb_voice_no_input = 2131296257;
 			
-			// aapt resource value: 0x7f060002
+			// aapt resource value: 0x7f090002
 			public const int lb_voice_open = 2131296258;
 			
-			// aapt resource value: 0x7f060003
+			// aapt resource value: 0x7f090003
 			public const int lb_voice_success = 2131296259;
 
 			static Raw()
