@@ -23,7 +23,7 @@ namespace MemberMobileApp.Views.Referrals
             var grid = new Grid { Margin = new Thickness(10d) };
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             // Column 0 takes all width left after column 1. Column 1 is sized to the arrow's
             // 30-unit image plus its margins.
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
@@ -75,12 +75,12 @@ namespace MemberMobileApp.Views.Referrals
 
             var arrowImage = new Image
             {
-                Source = (ImageSource)((IMarkupExtension)new ImageResourceExtension
+                Source = (ImageSource)new ImageResourceExtension
                 {
                     // This is an embedded resource name, so it must match the image's assembly
                     // namespace and folder path exactly.
                     Source = "MemberMobileApp.images.right_angle_arrow.png"
-                }).ProvideValue(null),
+                }.ProvideValue(null),
                 Margin = new Thickness(0d, 10d, 0d, 0d),
                 HeightRequest = 30d,
                 WidthRequest = 30d,
