@@ -45,7 +45,7 @@ namespace MemberMobileApp.Views.Claims
 				Xamarin.Forms.Grid.SetRow(loadingLayout, 0);
 
 				var busyIndicator = new SfBusyIndicator();
-				busyIndicator.SetValue(SfBusyIndicator.AnimationTypeProperty, (AnimationTypes)14);
+				busyIndicator.SetValue(SfBusyIndicator.AnimationTypeProperty, AnimationTypes.Box);
 				busyIndicator.TextColor = (Xamarin.Forms.Color)FindResource("HometownSecondaryRed");
 				busyIndicator.Style = (Xamarin.Forms.Style)FindResource("LoadingIndicator");
 				busyIndicator.SetValue(SfBusyIndicator.DurationProperty, 2f);

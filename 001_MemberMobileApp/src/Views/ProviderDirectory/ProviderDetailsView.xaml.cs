@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using Page = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
+using IosPage = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace MemberMobileApp.Views.ProviderDirectory
 {
@@ -45,7 +45,7 @@ namespace MemberMobileApp.Views.ProviderDirectory
             SetValue(NavigationBarAttachedProperty.TextColorProperty, StaticResource("DarkGrayColor"));
             NavigationPage.SetBackButtonTitle(this, "");
             ControlTemplate = (ControlTemplate)StaticResource("MainPageTemplate");
-            SetValue(Page.UseSafeAreaProperty, true);
+            SetValue(IosPage.UseSafeAreaProperty, true);
 
             Master = new Grid();
             Master.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
@@ -85,7 +85,7 @@ namespace MemberMobileApp.Views.ProviderDirectory
 
             var errorLabel = new Label
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "ErrorMessageSystemIssue" }).ProvideValue(null),
+                Text = (string)new TranslateExtension { Text = "ErrorMessageSystemIssue" }.ProvideValue(null),
                 AutomationId = "ProviderDetails_Error_Tag",
                 TextColor = (Color)StaticResource("ErrorColor"),
                 HorizontalTextAlignment = TextAlignment.Center
@@ -195,7 +195,7 @@ namespace MemberMobileApp.Views.ProviderDirectory
             var loadingIndicator = new OnPlatform<View>();
             loadingIndicator.Platforms.Add(new On { Platform = new List<string> { "iOS" }, Value = iosIndicator });
             loadingIndicator.Platforms.Add(new On { Platform = new List<string> { "Android" }, Value = androidIndicator });
-            LoadingSplash.Children.Add((View)loadingIndicator);
+            LoadingSplash.Children.Add(loadingIndicator);
             Master.Children.Add(LoadingSplash);
 
             var nameScope = new NameScope();

@@ -218,7 +218,7 @@ namespace MemberMobileApp.Views.Referrals
             var busyIndicator = new OnPlatform<View>();
             busyIndicator.Platforms.Add(new On { Platform = new List<string> { "iOS" }, Value = iosBusyIndicator });
             busyIndicator.Platforms.Add(new On { Platform = new List<string> { "Android" }, Value = androidBusyIndicator });
-            loadingGrid.Children.Add((View)busyIndicator);
+            loadingGrid.Children.Add(busyIndicator);
             contentGrid.Children.Add(loadingGrid);
 
             drawer.ContentView = contentGrid;
@@ -265,7 +265,7 @@ namespace MemberMobileApp.Views.Referrals
 
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }
