@@ -18,13 +18,12 @@ namespace MemberMobileApp.Helpers
             {
                 // A new array is built on every read, so callers may change their copy without
                 // affecting others.
-                var options = new AutoLocationOption[]
+                return new AutoLocationOption[]
                 {
                     new AutoLocationOption { Text = "Your Location", TextColor = "#077fb4", ButtonColor = "#077fb4" },
                     new AutoLocationOption { Text = "Your Home", TextColor = "#077fb4", ButtonColor = "#077fb4" },
                     new AutoLocationOption { Text = "Manual Search (Location Off)", TextColor = "#000000", ButtonColor = "#CACACA" }
                 };
-                return options;
             }
         }
 

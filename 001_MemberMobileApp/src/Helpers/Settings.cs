@@ -301,8 +301,8 @@ namespace MemberMobileApp.Helpers
         {
             get
             {
-                // Defaults to 0 when nothing has been stored.
-                return AppSettings.GetValueOrDefault(_locationProperty, 0);
+                // Defaults to the Gps option when nothing has been stored.
+                return AppSettings.GetValueOrDefault(_locationProperty, AutoLocation.Gps);
             }
             set
             {

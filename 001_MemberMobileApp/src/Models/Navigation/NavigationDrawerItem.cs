@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MemberMobileApp.Controls;
+using MemberMobileApp.Helpers;
 using Xamarin.Forms;
 
 namespace MemberMobileApp.Models.Navigation
@@ -45,8 +46,7 @@ namespace MemberMobileApp.Models.Navigation
             {
                 new NavigationDrawerItem
                 {
-                    // Ids run from 2 to 10 without gaps in this list.
-                    Id = 2,
+                    Id = (int)AppNavigationMenuItem.Home,
                     Title = "Home",
                     ViewModelType = typeof(ViewModels.Navigation.LandingViewModel),
                     FontAwesomeIcon = Controls.FontAwesomeIcon.FAHome,
@@ -54,7 +54,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 3,
+                    Id = (int)AppNavigationMenuItem.Providerdirectory,
                     Title = "Find a Provider",
                     Subtitle = "Search",
                     ViewModelType = typeof(ViewModels.ProviderDirectory.ProviderQuickSearchViewModel),
@@ -63,7 +63,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 4,
+                    Id = (int)AppNavigationMenuItem.Claims,
                     Title = "My Claims",
                     Subtitle = "",
                     ViewModelType = typeof(ViewModels.Claims.ClaimsHeaderViewModel),
@@ -72,7 +72,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 5,
+                    Id = (int)AppNavigationMenuItem.Benefits,
                     Title = "My Benefits",
                     Subtitle = "Health, Dental, Vision",
                     ViewModelType = typeof(ViewModels.Coverage.CoverageDetailsViewModel),
@@ -81,7 +81,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 6,
+                    Id = (int)AppNavigationMenuItem.IDCards,
                     Title = "ID Card",
                     Subtitle = "View ID Card",
                     ViewModelType = typeof(ViewModels.IdCards.IdCardListViewModel),
@@ -90,7 +90,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 7,
+                    Id = (int)AppNavigationMenuItem.Referrals,
                     Title = "My Referrals",
                     Subtitle = "",
                     ViewModelType = typeof(ViewModels.Referrals.ReferralHeaderViewModel),
@@ -99,7 +99,7 @@ namespace MemberMobileApp.Models.Navigation
                 }, 
                 new NavigationDrawerItem
                 {
-                    Id = 8,
+                    Id = (int)AppNavigationMenuItem.ContactUs,
                     Title = "Contact Us",
                     Subtitle = " ",
                     ViewModelType = typeof(ViewModels.UserSettings.ContactUsViewModel),
@@ -108,7 +108,7 @@ namespace MemberMobileApp.Models.Navigation
                 },
                 new NavigationDrawerItem
                 {
-                    Id = 9,
+                    Id = (int)AppNavigationMenuItem.AllSettings,
                     Title = "Settings",
                     Subtitle = " ",
                     ViewModelType = typeof(ViewModels.UserSettings.UserSettingsViewModel),
@@ -117,7 +117,7 @@ namespace MemberMobileApp.Models.Navigation
                 }, 
                 new NavigationDrawerItem
                 {
-                    Id = 10,
+                    Id = (int)AppNavigationMenuItem.LogOut,
                     Title = "Logout",
                     Subtitle = " ",
                     ViewModelType = typeof(ViewModels.Account.LoggedOutViewModel),
@@ -133,20 +133,18 @@ namespace MemberMobileApp.Models.Navigation
         /// truncated, not rounded. For example, 0.5 × 255 = 127.5 becomes 127 (7F), and opaque pure
         /// red becomes "#FFFF0000".
         /// </summary>
-        private static string GetHexFromStaticResource(string staticResounceName)
+        private static string GetHexFromStaticResource(string staticResourceName)
         {
             // The indexer throws if the key is absent, and the cast throws if the value is not a
             // Color.
-            var color = (Color)Application.Current.Resources[staticResounceName];
+            var color = (Color)Application.Current.Resources[staticResourceName];
             var red = (int)(color.R * 255);
             var green = (int)(color.G * 255);
             var blue = (int)(color.B * 255);
             var alpha = (int)(color.A * 255);
             // Alpha is written first, followed by red, green and blue, each as two uppercase hex
             // digits.
-            var hex = $"#{alpha:X2}{red:X2}{green:X2}{blue:X2}";
-
-            return hex;
+            return $"#{alpha:X2}{red:X2}{green:X2}{blue:X2}";
         }
     }
 }

@@ -81,9 +81,7 @@ namespace MemberMobileApp.Services.Session
         /// <param name="time">Last interaction with app</param>
         public async Task SetIdleTimeAsync(System.DateTime? time = null)
         {
-            // Location 0 is passed here while the read uses CacheLocation.LocalMachine, so the two
-            // must refer to the same store for idle checks to work.
-            await _cacheService.SetCachedValue<string>(0, "idle_time", time?.ToString(CultureInfo.InvariantCulture));
+            await _cacheService.SetCachedValue<string>(CacheLocation.LocalMachine, "idle_time", time?.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>

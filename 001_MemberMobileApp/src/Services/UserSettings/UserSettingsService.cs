@@ -28,7 +28,7 @@ namespace MemberMobileApp.Services.UserSettings
         /// Evaluated once per instance; it requires AutoLocation.AutoLocationOptions to hold at
         /// least one entry or construction throws.
         /// </summary>
-        private readonly string _defaultLocationServiceLocation = AutoLocation.AutoLocationOptions[0].Text;
+        private readonly string _defaultLocationServiceLocation = AutoLocation.AutoLocationOptions[AutoLocation.Gps].Text;
         /// <summary>
         /// Only one language is offered; the same list instance is returned to every caller, so a
         /// caller that adds to it changes what all later callers see.
@@ -168,7 +168,7 @@ namespace MemberMobileApp.Services.UserSettings
         /// <param name="indexIn">int</param>
         public async Task<Unit> SetUserLocationSettingAsync(int indexIn)
         {
-            // The index is stored as text such as "2", while the default at line 31 is an option's
+            // The index is stored as text such as "2", while the default (_defaultLocationServiceLocation) is an option's
             // display text, so readers of this key may receive either form.
             return await SetUserCacheValueAsync(CacheLocation.LocalMachine, CacheKeyLocation, indexIn.ToString(), null);
         }

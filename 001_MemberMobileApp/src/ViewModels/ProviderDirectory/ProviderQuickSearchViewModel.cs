@@ -381,7 +381,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         {
             // Only the first two options carry their text into the location box. Any other choice,
             // or null, clears it so the user types a place.
-            if (AutoLocationSelectedItem != null && (AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[0].Text || AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[1].Text))
+            if (AutoLocationSelectedItem != null && (AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[Helpers.AutoLocation.Gps].Text || AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[Helpers.AutoLocation.Home].Text))
                 SearchTextPlace = AutoLocationSelectedItem?.Text;
             else
                 SearchTextPlace = "";

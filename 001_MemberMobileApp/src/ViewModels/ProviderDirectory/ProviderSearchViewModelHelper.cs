@@ -46,7 +46,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             }
             else
             {
-                AutoLocationSelectedItem = AutoLocation.AutoLocationOptions[0];
+                AutoLocationSelectedItem = AutoLocation.AutoLocationOptions[(int)AutoLocationSettings.CurrentLocation];
             }
             //If geolocation service not available set defaul to use address 
             if (!AutoLocation.IsGeoLocationAvailable())

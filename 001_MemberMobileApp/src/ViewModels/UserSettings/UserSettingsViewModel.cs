@@ -24,8 +24,8 @@ namespace MemberMobileApp.ViewModels.UserSettings
         private string _selectedLocation;
         private readonly IUserSettingsService _userSettingsService;
         private readonly IAuthenticationService _authenticationService;
-        private IList<string> _userDropDownLangauge;
-        private IList<string> _userDropDownLocations;
+        private IList<string> _userLanguages;
+        private IList<string> _userLocations;
         private bool _isBiometricsOn;
         /// <summary>
         /// Starts at zero and is raised to 1.0 only when the device reports fingerprint support.
@@ -85,20 +85,20 @@ namespace MemberMobileApp.ViewModels.UserSettings
 
         public IList<string> UserLanguages
         {
-            get => _userDropDownLangauge;
+            get => _userLanguages;
             set
             {
-                _userDropDownLangauge = value;
+                _userLanguages = value;
                 RaisePropertyChanged(() => UserLanguages);
             }
         }
 
         public IList<string> UserLocations
         {
-            get => _userDropDownLocations;
+            get => _userLocations;
             set
             {
-                _userDropDownLocations = value;
+                _userLocations = value;
                 RaisePropertyChanged(() => UserLocations);
             }
         }
@@ -179,8 +179,8 @@ namespace MemberMobileApp.ViewModels.UserSettings
                 Settings.IsLocationOn = IsLocationOn;
                 if (!IsLocationOn)
                 {
-                    // Turning GPS off forces index 2 and saves it.
-                    UserSelectedLocationIndex = 2;
+                    // Turning GPS off forces the None option and saves it.
+                    UserSelectedLocationIndex = AutoLocation.None;
                     await SetUserSelectedLocationOption();
                 }
             }
@@ -281,14 +281,14 @@ namespace MemberMobileApp.ViewModels.UserSettings
                     await GetUserSelectedBiometricsOption();
                 }
 
-                // With location off, any stored index is replaced by 2 and saved.
+                // With location off, any stored index is replaced by None and saved.
                 if (Settings.IsLocationOn)
                 {
                     IsLocationOn = true;
                 }
                 else
                 {
-                    UserSelectedLocationIndex = 2;
+                    UserSelectedLocationIndex = AutoLocation.None;
                     await SetUserSelectedLocationOption();
                     IsLocationOn = false;
                 }
@@ -307,7 +307,7 @@ namespace MemberMobileApp.ViewModels.UserSettings
         {
             try
             {
-                // A stored value that is missing or not an integer falls back to index 0 and is
+                // A stored value that is missing or not an integer falls back to the Gps option and is
                 // saved, so later reads succeed.
                 if (int.TryParse(await _userSettingsService.GetUserLocationSettingAsync(), out int value))
                 {
@@ -315,7 +315,7 @@ namespace MemberMobileApp.ViewModels.UserSettings
                 }
                 else
                 {
-                    UserSelectedLocationIndex = 0;
+                    UserSelectedLocationIndex = AutoLocation.Gps;
                     await SetUserSelectedLocationOption();
                 }
             }
