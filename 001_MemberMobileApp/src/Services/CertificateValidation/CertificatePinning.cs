@@ -3,8 +3,8 @@ using System.Net;
 namespace MemberMobileApp.Services.CertificateValidation
 {
     /// <summary>
-    /// Certificate pinning for the app's HTTPS requests. The pinned keys are not part of this
-    /// code base, so Init keeps the platform's own certificate validation.
+    /// Certificate pinning for the app's HTTPS requests. No keys are pinned, so Init leaves the
+    /// platform's own certificate validation in place.
     /// </summary>
     public class CertificatePinning : ICertificatePinning
     {

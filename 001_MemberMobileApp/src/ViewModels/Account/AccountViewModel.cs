@@ -157,7 +157,7 @@ namespace MemberMobileApp.ViewModels.Account
 
             bool saveUsernameChecked = await _cacheService.Exists<bool>(CacheLocation.LocalMachine, "SaveUsername");
 
-            if (await _cacheService.Exists<string>(CacheLocation.LocalMachine, "Username") & saveUsernameChecked)
+            if (await _cacheService.Exists<string>(CacheLocation.LocalMachine, "Username") && saveUsernameChecked)
             {
                 UserName = await _cacheService.GetCachedValue<string>(CacheLocation.LocalMachine, "Username");
                 IsSaveUsernameChecked = await _cacheService

@@ -153,7 +153,7 @@ namespace MemberMobileApp.ViewModels.Account
                     if (!loginRequest.SaveUsername)
                     {
                         bool saveUsernameChecked = await _cacheService.Exists<bool>(CacheLocation.LocalMachine, "SaveUsername");
-                        if (await _cacheService.Exists<string>(CacheLocation.LocalMachine, "Username") & saveUsernameChecked)
+                        if (await _cacheService.Exists<string>(CacheLocation.LocalMachine, "Username") && saveUsernameChecked)
                         {
                             await _cacheService.DeleteCachedValue<string>(CacheLocation.LocalMachine, "Username");
                             await _cacheService.DeleteCachedValue<bool>(CacheLocation.LocalMachine, "SaveUsername");

@@ -141,7 +141,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
         public ICommand SearchCommand => new Command(async () => await SearchCommandAsync());
 
-        public ICommand SortPickerCommand => new Command<object>(SortPickerCommandAsync);
+        public ICommand SortPickerCommand => new Command<object>(OpenSortPicker);
 
         public override async Task InitializeAsync(object navigationData)
         {
@@ -180,15 +180,15 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             }
         }
 
-        private void SortPickerCommandAsync(object obj)
+        private void OpenSortPicker(object obj)
         {
             try
             {
-                (obj as Picker)!.Focus();
+                (obj as Picker).Focus();
             }
             catch (Exception ex)
             {
-                LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderSearchResultsViewModel - SortPickerCommandAsync", ex);
+                LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderSearchResultsViewModel - OpenSortPicker", ex);
             }
         }
 
@@ -333,7 +333,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
                     if (collectionCount is > 0)
                     {
-                        foreach (var result in resultCollection.Data!.Results)
+                        foreach (var result in resultCollection.Data.Results)
                         {
                             await AddSearchResultAsync(result);
                         }
@@ -438,7 +438,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             try
             {
                 Coordinates coords = null;
-                SearchParams? searchParams = _navigationData as SearchParams;
+                SearchParams searchParams = _navigationData as SearchParams;
                 if (searchParams != null && double.TryParse(searchParams.SearchLatitude, out var latitude) && double.TryParse(searchParams.SearchLongitude, out var longitude))
                 {
                     coords = new Coordinates(latitude, longitude);
