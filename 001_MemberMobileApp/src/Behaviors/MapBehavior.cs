@@ -33,9 +33,9 @@ namespace MemberMobileApp.Behaviors
 
         void AddPins()
         {
-            var behavior = AssociatedObject;
+            var map = AssociatedObject;
                    
-            var pins = behavior.Pins;
+            var pins = map.Pins;
             // Walks backwards so RemoveAt never shifts an index still to be visited. Unhooking
             // Clicked keeps removed pins from calling back into this behavior.
             for (var i = pins.Count - 1; i >= 0; i--)
@@ -45,7 +45,7 @@ namespace MemberMobileApp.Behaviors
             }
          
             // A null ItemsSource gives a null array, which leaves the map with no pins.
-            var positions = ItemsSource?
+            var newPins = ItemsSource?
                 .Select(x =>
                 {
                     var pin = new Pin
@@ -60,11 +60,11 @@ namespace MemberMobileApp.Behaviors
                 }).ToArray();
 
             pins.Clear();
-            if (positions != null)
+            if (newPins != null)
             {
-                foreach (var position in positions)
+                foreach (var pin in newPins)
                 {
-                    pins.Add(position);
+                    pins.Add(pin);
                 }
             }
             

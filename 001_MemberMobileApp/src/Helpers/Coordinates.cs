@@ -23,11 +23,11 @@ namespace MemberMobileApp.Helpers
 
             double longitudeDiff = Longitude - targetCoordinates.Longitude;
             
-            double longituteDiffRad = (System.Math.PI * longitudeDiff) / 180.0;
+            double longitudeDiffRad = (System.Math.PI * longitudeDiff) / 180.0;
             
             // Rounding can push the cosine slightly past 1 for identical points, so it is kept
             // within [-1, 1] for Acos.
-            double distance = System.Math.Acos(System.Math.Max(-1, System.Math.Min(1, System.Math.Sin(latitude1) * System.Math.Sin(latitude2) + System.Math.Cos(latitude1) * System.Math.Cos(latitude2) * System.Math.Cos(longituteDiffRad))));
+            double distance = System.Math.Acos(System.Math.Max(-1, System.Math.Min(1, System.Math.Sin(latitude1) * System.Math.Sin(latitude2) + System.Math.Cos(latitude1) * System.Math.Cos(latitude2) * System.Math.Cos(longitudeDiffRad))));
 
             // The central angle in degrees times 60 gives nautical miles, and times 1.1515 gives
             // statute miles; 1 degree is 69.09 miles.

@@ -16,8 +16,8 @@ namespace MemberMobileApp.Helpers
           var keyval = obj.GetType().GetRuntimeProperties()
                 .Where(p => p.GetValue(obj, null) != null)
                 .Select(p => {
-                    var customAttributes = p.GetCustomAttribute<JsonPropertyAttribute>();
-                    return (customAttributes != null ? customAttributes.PropertyName : p.Name) + "=" + WebUtility.UrlEncode(p.GetValue(obj, null).ToString()); 
+                    var jsonProperty = p.GetCustomAttribute<JsonPropertyAttribute>();
+                    return (jsonProperty != null ? jsonProperty.PropertyName : p.Name) + "=" + WebUtility.UrlEncode(p.GetValue(obj, null).ToString()); 
                 });
 
             return string.Join("&", keyval.ToArray());

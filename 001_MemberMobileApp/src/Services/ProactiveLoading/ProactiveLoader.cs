@@ -150,21 +150,21 @@ namespace MemberMobileApp.Services.ProactiveLoading
 
                     if (member?.Contracts != null)
                     {
-                        foreach (var contact in member.Contracts)
+                        foreach (var contract in member.Contracts)
                         {
                             // Only contracts marked "Current" count. When several are current, the
                             // last one wins for both MemberProduct and the PCP text.
-                            if (contact.ExpirationDate == "Current")
+                            if (contract.ExpirationDate == "Current")
                             {
-                                Settings.MemberProduct = contact.ProductType;
+                                Settings.MemberProduct = contract.ProductType;
 
                                 // A "non designated" provider gives no PCP line, so Pcp stays
                                 // empty rather than naming a placeholder. The match ignores case
                                 // and leading or trailing spaces, so " Non Designated " is skipped
                                 // as well.
-                                if (!contact.ProviderName.ToUpper().Trim().Contains("NON DESIGNATED"))
+                                if (!contract.ProviderName.ToUpper().Trim().Contains("NON DESIGNATED"))
                                 {
-                                    providerName = "Your PCP is " + contact.ProviderName;
+                                    providerName = "Your PCP is " + contract.ProviderName;
                                 }
                             }
                         }

@@ -65,7 +65,7 @@ namespace MemberMobileApp.ViewModels.Claims
         /// True on every new sort field and flipped when the same field is picked again; it is
         /// passed to the service along with SortByValue.
         /// </summary>
-        private bool _isSortByState = true;
+        private bool _sortAscending = true;
         private string _lastSortClicked;
         private bool _showNoConnection;
         #endregion
@@ -545,7 +545,7 @@ namespace MemberMobileApp.ViewModels.Claims
                     var sortPicked = !string.IsNullOrEmpty(SortByValue);
                     searchResults = await _claimsService.GetClaimsHeaders(Settings.MemberNumber, filter.Status, filter.ProviderName,
                         filter.MemberName, filter.DateRangeMin, filter.DateRangeMax, _pageSize, _pageNo * _pageSize,
-                        sortPicked ? SortByValue : "service date", sortPicked && _isSortByState);
+                        sortPicked ? SortByValue : "service date", sortPicked && _sortAscending);
                 }
                 else
                 {
@@ -681,10 +681,10 @@ namespace MemberMobileApp.ViewModels.Claims
             // the first sort counts as new because _lastSortClicked starts as null.
             if (_lastSortClicked == SortByValue)
             {
-                _isSortByState = !_isSortByState; //Reverses the sort from True to False or False to True
+                _sortAscending = !_sortAscending; //Reverses the sort from True to False or False to True
                 return;
             }
-            _isSortByState = true;
+            _sortAscending = true;
             _lastSortClicked = SortByValue;
         }
         #endregion

@@ -49,7 +49,7 @@ namespace MemberMobileApp.ViewModels.Coverage
         private ObservableCollection<ProductDocument> _memberProductDocumentResult;
         private bool _showNoResults;
         private bool _showError;
-        private bool _documentsLoaded;
+        private bool _documentsLoading;
 
         public CoverageDetailsViewModel(ICoverageService coverageService, IAccumulatorsService accumulatorsService, IProductsService productsService, IDocumentsService documentsService)
         {
@@ -175,10 +175,10 @@ namespace MemberMobileApp.ViewModels.Coverage
         /// <summary>
         /// True while the plan documents are being loaded.
         /// </summary>
-        public bool DocumentsLoaded
+        public bool DocumentsLoading
         {
-            get => _documentsLoaded;
-            set { _documentsLoaded = value; RaisePropertyChanged(() => DocumentsLoaded); }
+            get => _documentsLoading;
+            set { _documentsLoading = value; RaisePropertyChanged(() => DocumentsLoading); }
         }
         #endregion
 
@@ -281,7 +281,7 @@ namespace MemberMobileApp.ViewModels.Coverage
 
         private async Task LoadDocumentsAsync(string productCode)
         {
-            DocumentsLoaded = true;
+            DocumentsLoading = true;
             try
             {
                 var documents = await _documentsService.GetMemberProductDocuments(productCode);
@@ -291,7 +291,7 @@ namespace MemberMobileApp.ViewModels.Coverage
             }
             finally
             {
-                DocumentsLoaded = false;
+                DocumentsLoading = false;
             }
         }
     }

@@ -30,7 +30,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
     /// </summary>
     public class ProviderAdvancedSearchViewModel : ViewModelBase
     {
-        private const string ZeroBasedIndex = "";
+        private const string Placeholder = "";
 
         private readonly IProviderDirectoryService _providerDirectoryService;
 
@@ -369,7 +369,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         {
             try
             {
-                // Created here so AddZeroBasedIndex has a collection to insert into when
+                // Created here so AddPlaceholder has a collection to insert into when
                 // AddToPicker gets null items and leaves it alone.
                 if (Languages == null)
                 {
@@ -379,7 +379,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 var results = AllSearchParameters?.Where(x => x.Property == "Language");
 
                 await AddToPicker(PickerType.Language, results?.Select(x => x.Value));
-                await AddZeroBasedIndex(PickerType.Language);
+                await AddPlaceholder(PickerType.Language);
 
 
                 RaisePropertyChanged(() => Languages);
@@ -403,7 +403,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 var results = AllSearchParameters?.Where(x => x.Property == "Plan");
 
                 await AddToPicker(PickerType.Plan, results?.Select(x => x.Value));
-                await AddZeroBasedIndex(PickerType.Plan);
+                await AddPlaceholder(PickerType.Plan);
 
                 RaisePropertyChanged(() => Plans);
             }
@@ -427,7 +427,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 var results = AllSearchParameters?.Where(x => x.Property == "Specialty" && x.Value != "Pharmacy");
 
                 await AddToPicker(PickerType.Specialty, results?.Select(x => x.Value));
-                await AddZeroBasedIndex(PickerType.Specialty);
+                await AddPlaceholder(PickerType.Specialty);
             }
             catch (Exception exception)
             {
@@ -448,7 +448,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 var results = AllSearchParameters?.Where(x => x.Property == "County");
 
                 await AddToPicker(PickerType.County, results?.Select(x => x.Value));
-                await AddZeroBasedIndex(PickerType.County);
+                await AddPlaceholder(PickerType.County);
             }
             catch (Exception exception)
             {
@@ -470,7 +470,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 var results = AllSearchParameters?.Where(x => x.Property == "ProviderType" && x.Value != "Pharmacy");
 
                 await AddToPicker(PickerType.ProviderType, results?.Select(x => x.Value));
-                await AddZeroBasedIndex(PickerType.ProviderType);
+                await AddPlaceholder(PickerType.ProviderType);
 
                 RaisePropertyChanged(() => ProviderTypes);
             }
@@ -500,7 +500,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
                 Distance = new ObservableCollection<string>();
                 await AddToPicker(PickerType.Distance, items);
-                await AddZeroBasedIndex(PickerType.Distance);
+                await AddPlaceholder(PickerType.Distance);
             }
             catch (Exception exception)
             {
@@ -579,7 +579,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         /// index 0 therefore means "no choice", and entry n sits at index n+1. This must run after
         /// AddToPicker, because AddToPicker swaps in a new collection that has no placeholder.
         /// </summary>
-        private async Task<bool> AddZeroBasedIndex(PickerType type)
+        private async Task<bool> AddPlaceholder(PickerType type)
         {
             try
             {
@@ -588,27 +588,27 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     case PickerType.County:
                         // Throws NullReferenceException if the collection was never created. The
                         // exception is logged and the method returns false.
-                        Counties.Insert(0, ZeroBasedIndex);
+                        Counties.Insert(0, Placeholder);
 
                         break;
                     case PickerType.Language:
-                        Languages.Insert(0, ZeroBasedIndex);
+                        Languages.Insert(0, Placeholder);
 
                         break;
                     case PickerType.Plan:
-                        Plans.Insert(0, ZeroBasedIndex);
+                        Plans.Insert(0, Placeholder);
 
                         break;
                     case PickerType.ProviderType:
-                        ProviderTypes.Insert(0, ZeroBasedIndex);
+                        ProviderTypes.Insert(0, Placeholder);
 
                         break;
                     case PickerType.Specialty:
-                        Specialties.Insert(0, ZeroBasedIndex);
+                        Specialties.Insert(0, Placeholder);
 
                         break;
                     case PickerType.Distance:
-                        Distance.Insert(0, ZeroBasedIndex);
+                        Distance.Insert(0, Placeholder);
 
                         break;
                 }
@@ -617,7 +617,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             }
             catch (Exception exception)
             {
-                await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderAdvancedSearchViewModel - AddZeroBasedIndex",
+                await LoggingService.ExceptionLogging(Settings.MemberNumber, "ProviderAdvancedSearchViewModel - AddPlaceholder",
                     exception);
                 return await Task.FromResult(false);
             }
@@ -648,25 +648,25 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 }
 
                 // Each picker index selects from its own collection. Index 0 is the placeholder
-                // inserted by AddZeroBasedIndex, and it passes through as "no filter". All six
+                // inserted by AddPlaceholder, and it passes through as "no filter". All six
                 // collections must be loaded before this runs. A null collection or an
                 // out-of-range index throws here, and the catch sends the user to the network-down
                 // page.
                 var searchParams = new SearchParams
                 {
                     ProviderLastName = ProviderLastName ?? "",
-                    ProviderType = ProviderTypes[ProviderTypeIndex] == ZeroBasedIndex
-                        ? ZeroBasedIndex
+                    ProviderType = ProviderTypes[ProviderTypeIndex] == Placeholder
+                        ? Placeholder
                         : ProviderTypes[ProviderTypeIndex],
                     City = City ?? "",
-                    County = Counties[CountyIndex] == ZeroBasedIndex ? ZeroBasedIndex : Counties[CountyIndex],
-                    Specialty = Specialties[SpecialtyIndex] == ZeroBasedIndex ? ZeroBasedIndex : Specialties[SpecialtyIndex],
-                    Plan = Plans[PlanIndex] == ZeroBasedIndex ? ZeroBasedIndex : Plans[PlanIndex],
-                    Language = Languages[LanguageIndex] == ZeroBasedIndex ? ZeroBasedIndex : Languages[LanguageIndex],
+                    County = Counties[CountyIndex] == Placeholder ? Placeholder : Counties[CountyIndex],
+                    Specialty = Specialties[SpecialtyIndex] == Placeholder ? Placeholder : Specialties[SpecialtyIndex],
+                    Plan = Plans[PlanIndex] == Placeholder ? Placeholder : Plans[PlanIndex],
+                    Language = Languages[LanguageIndex] == Placeholder ? Placeholder : Languages[LanguageIndex],
                     AcceptingNewPatients = AcceptingNewPatients,
                     DirectoryNames = _directoryNames,
-                    MaxDistance = Distance[DistanceIndex] == ZeroBasedIndex
-                        ? ZeroBasedIndex
+                    MaxDistance = Distance[DistanceIndex] == Placeholder
+                        ? Placeholder
                         : Distance[DistanceIndex].Substring(0, Distance[DistanceIndex].IndexOf(" ", StringComparison.Ordinal)),
                     SearchLatitude = ProviderSearchHelper.SearchLatitude,
                     SearchLongitude = ProviderSearchHelper.SearchLongitude,
@@ -719,8 +719,8 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
         private async Task AutoLocationTappedAsync(object obj)
         {
             // The tapped parameter must be a Picker, or the cast throws inside the async command.
-            var location = (Picker)obj;
-            location.Focus();
+            var picker = (Picker)obj;
+            picker.Focus();
             // Gives the focused picker time to open before the command completes.
             await Task.Delay(500);
         }
@@ -735,7 +735,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             {
                 // Compared by Text rather than by reference, so a matching option from another
                 // list instance still counts.
-                if (AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[0].Text || AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[1].Text)
+                if (AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[Helpers.AutoLocation.Gps].Text || AutoLocationSelectedItem.Text == Helpers.AutoLocation.AutoLocationOptions[Helpers.AutoLocation.Home].Text)
                 {
                     SearchTextPlace = AutoLocationSelectedItem?.Text;
                     return;

@@ -415,8 +415,8 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                     // One geocoder request per facility, run one after another, so load time grows
                     // with the number of facilities.
                     var geoCoder = new Geocoder();
-                    var position = await geoCoder.GetPositionsForAddressAsync(address);
-                    foreach (var p in position)
+                    var positions = await geoCoder.GetPositionsForAddressAsync(address);
+                    foreach (var p in positions)
                     {
                         // When the geocoder returns several positions, facility.MapPins keeps only
                         // the last, while the screen pins get one entry for each position.

@@ -58,7 +58,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
                 // A direct cast, so any navigation data other than FacilityDetail throws and is
                 // logged below, and the base initialization is then skipped.
                 var locationDetail = (FacilityDetail)navigationData;
-                await SetProviderLocationsAsync(locationDetail);
+                await SetPlansAsync(locationDetail);
                 await base.InitializeAsync(navigationData);
             }
             catch (Exception ex)
@@ -69,11 +69,11 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
 
 
         /// <summary>
-        /// Sets the provider locations asynchronous.
+        /// Sets the plans accepted at the facility.
         /// </summary>
-        /// <param name="detail">The detail.</param>
+        /// <param name="detail">The facility.</param>
         /// <returns></returns>
-        private async Task<bool> SetProviderLocationsAsync(FacilityDetail detail)
+        private async Task<bool> SetPlansAsync(FacilityDetail detail)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace MemberMobileApp.ViewModels.ProviderDirectory
             }
             catch (Exception ex)
             {
-                await LoggingService.ExceptionLogging("Member Mobile App - ", "ProviderPlansViewModel - SetProviderLocationsAsync", ex);
+                await LoggingService.ExceptionLogging("Member Mobile App - ", "ProviderPlansViewModel - SetPlansAsync", ex);
                 return await Task.FromResult(false);
             }
         }

@@ -206,8 +206,8 @@ namespace MemberMobileApp.ViewModels.Referrals
                     foreach (var item in _searchResultsError)
                     {
                         // Double quotes are stripped from each message before it is logged.
-                        var exMessage = new Exception(item.Message.Replace("\"", string.Empty));
-                        await LoggingService.ExceptionLogging(Settings.MemberNumber, "ReferralHeaderResults - RefreshResults", exMessage);
+                        var exception = new Exception(item.Message.Replace("\"", string.Empty));
+                        await LoggingService.ExceptionLogging(Settings.MemberNumber, "ReferralHeaderResults - RefreshResults", exception);
                     }
                 }
 
@@ -383,8 +383,8 @@ namespace MemberMobileApp.ViewModels.Referrals
             // On iOS the picker is unfocused here so it closes after a choice.
             if (Device.RuntimePlatform == Device.iOS)
             {
-                var clpPicker = (Picker)picker;
-                clpPicker.Unfocus();
+                var sortPicker = (Picker)picker;
+                sortPicker.Unfocus();
             }
 
             // ShowInitLoad doubles as an in-progress flag, so a sort chosen while a load is
@@ -472,14 +472,14 @@ namespace MemberMobileApp.ViewModels.Referrals
                 else
                 {
                     ShowNoConnection = false;
-                    var needPaging = viewReferral?.Data?.Results?.Count();
+                    var resultCount = viewReferral?.Data?.Results?.Count();
                     // No-results shows only on the first page, so an empty later page leaves the
                     // items already loaded on screen. A missing result list counts as empty.
-                    ShowNoResults = _pageNo == 0 && ((needPaging.HasValue && needPaging.Value == 0) || !needPaging.HasValue);
+                    ShowNoResults = _pageNo == 0 && ((resultCount.HasValue && resultCount.Value == 0) || !resultCount.HasValue);
 
                     ShowResults = !ShowNoResults;
 
-                    if (needPaging.HasValue && needPaging.Value > 0)
+                    if (resultCount.HasValue && resultCount.Value > 0)
                     {
                         foreach (var item in viewReferral.Data.Results)
                         {
@@ -494,7 +494,7 @@ namespace MemberMobileApp.ViewModels.Referrals
 
                         // A short page means the server has nothing further; with a page size of
                         // 10, a page of 7 items ends paging.
-                        if (needPaging.Value < _pageSize)
+                        if (resultCount.Value < _pageSize)
                         {
                             TurnOffPageLoading();
                         }
