@@ -8,7 +8,7 @@ namespace MemberMobileApp.Views.Referrals
     {
         public ReferralHeaderView()
         {
-            // Builds the page in code (ReferralHeaderView.2); SortPicker stays null until then.
+            // Builds the page in code (ReferralHeaderView.Layout.xaml.cs); SortPicker stays null until then.
             InitializeComponent();
         }
     }
