@@ -168,8 +168,9 @@ namespace MemberMobileApp.Services.UserSettings
         /// <param name="indexIn">int</param>
         public async Task<Unit> SetUserLocationSettingAsync(int indexIn)
         {
-            // The index is stored as text such as "2", while the default (_defaultLocationServiceLocation) is an option's
-            // display text, so readers of this key may receive either form.
+            // The index is stored as text such as "2", while the default
+            // (_defaultLocationServiceLocation) is an option's display text, so readers of this key
+            // may receive either form.
             return await SetUserCacheValueAsync(CacheLocation.LocalMachine, CacheKeyLocation, indexIn.ToString(), null);
         }
 

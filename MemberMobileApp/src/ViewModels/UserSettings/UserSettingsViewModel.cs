@@ -307,8 +307,8 @@ namespace MemberMobileApp.ViewModels.UserSettings
         {
             try
             {
-                // A stored value that is missing or not an integer falls back to the Gps option and is
-                // saved, so later reads succeed.
+                // A stored value that is missing or not an integer falls back to the Gps option and
+                // is saved, so later reads succeed.
                 if (int.TryParse(await _userSettingsService.GetUserLocationSettingAsync(), out int value))
                 {
                     UserSelectedLocationIndex = value;
